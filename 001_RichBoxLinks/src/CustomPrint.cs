@@ -23,6 +23,7 @@ namespace RichBoxLinks
         private int _offset;
         private int _pageno;
         private string sTitle = "";
+        private string sBody = "";
 
         public CustomPrint()
         {
@@ -89,6 +90,7 @@ namespace RichBoxLinks
             // Resets the read position and page count so the same document can be printed again.
             this._offset = 0;
             this._pageno = 1;
+            this.sBody = this._text;
             base.OnBeginPrint(e);
         }
         private string NewLine
@@ -133,10 +135,9 @@ namespace RichBoxLinks
         {
             base.OnPrintPage(e);
 
-            if (this.AllowPrintDateTitle == true)
+            if (this.AllowPrintDateTitle == true && this._pageno == 1)
             {
-                // The header is prepended to Text itself on every page and is never removed, so
-                // Text grows with each page printed.
+                // The header is prepended to Text on the first page; OnEndPrint puts Text back.
                 this.Text = System.DateTime.Today.ToShortDateString()
                     + "\n" + this.Text;
                 if (this.sTitle != "")
@@ -246,6 +247,7 @@ namespace RichBoxLinks
         }
         protected override void OnEndPrint(System.Drawing.Printing.PrintEventArgs e)
         {
+            this._text = this.sBody;
             base.OnEndPrint(e);
         }
     }

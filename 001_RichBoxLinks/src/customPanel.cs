@@ -182,6 +182,10 @@ namespace RichBoxLinks
             base.OnCreateControl();
             // here it is safe to do CreateControl on a child control
             this.BorderStyle = BorderStyle.Fixed3D;
+            // Changing the border recreates the handle, which runs this method again first; the
+            // row is then built already and must not be built twice.
+            if (label != null)
+                return;
             this.Height = 25;
 
             label = new ComboBox();

@@ -33,9 +33,8 @@ namespace RichBoxLinks
 			}
 			set
 			{
-                // Setting this before the control is created only stores the array. The list is
-                // filled from it later and never reads it back on creation, so the value does not
-                // show until it is set again.
+                // Setting this before the control is created only stores the array.
+                // OnCreateControl fills the list from it once the list exists.
                 stringList = value;
                 if (list != null)
                 {
@@ -205,6 +204,8 @@ namespace RichBoxLinks
                 list.SelectionMode = SelectionMode.One;
             else
                 list.SelectionMode = SelectionMode.MultiSimple;
+            if (this.stringList != null)
+                this.StringList = this.stringList;
         }
 
         private void list_DoubleClick(object sender, EventArgs e)

@@ -526,8 +526,8 @@ namespace Oblazo
 			{
 				if (Override)
 				{
-					// In override mode the value typed by hand in DefenseString is shown. The
-					// setter stores into a separate field.
+					// In override mode the value typed by hand, which the setter keeps in
+					// DefenseString, is shown.
 					return DefenseString;
 				}
 				else
@@ -545,7 +545,7 @@ namespace Oblazo
 					return (mDefense + AbilityScoreBonus(DexterityCalculated) + 10 + nArmorBonus).ToString();
 				}
 			}
-			set { mDefenseValueTemp = value; }
+			set { DefenseString = value; }
 		}
 
 		[DisplayName("Attack Rating")]
@@ -874,7 +874,7 @@ namespace Oblazo
 
 		}
 
-		public classPageModern(string sDataPath)
+		public classPageModern(string sDataPath) : this()
 		{
 			mDataPath = sDataPath;
 		}
@@ -1128,13 +1128,13 @@ namespace Oblazo
 		private Int32 UpdateAbilityScore(Int32 nBonus, Int32 nBase, Int32 nCalculated)
 		{
 			// A calculated value of 0 means no level has set this score yet. The first level with
-			// no bonus seeds it from the raw score. A level with a bonus adds the raw score plus
-			// the bonus to what is already there. For example, with calculated 0, base 14 and
+			// no bonus seeds it from the raw score. A level with a bonus adds the bonus to what it
+			// holds, or to the raw score while it is 0. For example, with calculated 0, base 14 and
 			// bonus 1, the result is 15.
 			Int32 nRetVal = nCalculated;
 			if (nBonus != 0)
 			{
-				nRetVal = nRetVal + nBase + nBonus;
+				nRetVal = (nCalculated == 0 ? nBase : nRetVal) + nBonus;
 			}
 			else
 			{
@@ -1441,7 +1441,7 @@ namespace Oblazo
 
 				if (destinationType == typeof(string) && value != null)
 				{
-					return ((weapon_stats)value);
+					return ((weapon_stats)value).Type;
 				}
 			}
 			catch (Exception)

@@ -3,6 +3,7 @@ using System.Xml.Serialization;
 using System.Collections;
 using System.ComponentModel;
 using CoreUtilities;
+using LinkType = LinkSystem.LinkType;
 
 namespace Oblazo
 {

@@ -18,7 +18,7 @@ namespace Oblazo
         public classPageFaith()
         {
             BuildBaseTable();
-            PageType = _Header.pagetype.FAITH;
+            PageType = Header.pagetype.FAITH;
         }//end of constructor..
 
         /// <summary>
@@ -27,7 +27,7 @@ namespace Oblazo
         /// </summary>
         public classPageFaith(classPageNote p) : base(p)
         {
-            PageType = _Header.pagetype.FAITH;
+            PageType = Header.pagetype.FAITH;
             if ((p != null) && (p.GetType() == typeof(classPageFaith)))
             {
                 mColumns = ((classPageFaith)p).mColumns;
@@ -63,7 +63,7 @@ namespace Oblazo
         public override bool IsQuestionAnswer() { return false; }
         public override string Group() { return Header.Worldbuilding; }
         public override string Description() { return Header.FaithDescription; }
-        public override int Icon() { return (int)_Header.pageicon.faith;}
+        public override int Icon() { return (int)Header.picIcon.FAITH;}
 
 
     }//end of class..

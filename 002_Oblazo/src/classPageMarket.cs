@@ -59,7 +59,7 @@ namespace Oblazo
         #region Constructors..
         public classPageMarket()
         {
-            PageType   = _Header.pagetype.MARKET;
+            PageType   = Header.pagetype.MARKET;
 			// Text fields start empty rather than null.
 			mEditor = mAddress = mCity = mPostalCode = mProvince = mEmail = "";
 			mWorkPhone = mWeb = mCountry = mFaxPhone = "";
@@ -78,6 +78,7 @@ namespace Oblazo
         /// </summary>
         public classPageMarket(classPageNote p) : base(p)
         {
+            PageType = Header.pagetype.MARKET;
             // Exact type match; a subclass of classPageMarket copies nothing here.
             if ((p != null) && (p.GetType() == typeof(classPageMarket) ) )
             {//...do base copy..
@@ -91,7 +92,7 @@ namespace Oblazo
 
         public override string Group() { return Header.Writing; }
         public override string Description() { return Header.MarketDescription; }
-        public override int Icon() { return (int)_Header.pageicon.market; }
+        public override int Icon() { return (int)Header.picIcon.MARKET; }
 
         /// <summary>
         /// The setter accepts any date; nothing here keeps the start before ReadingPeriodEnd.

@@ -19,7 +19,7 @@ namespace Oblazo
         public classPageNation()
         {
             BuildBaseTable();
-            PageType = _Header.pagetype.NATION;
+            PageType = Header.pagetype.NATION;
         }//end of constructor..
 
         /// <summary>
@@ -28,7 +28,7 @@ namespace Oblazo
         /// </summary>
         public classPageNation(classPageNote p) : base(p)
         {
-            PageType = _Header.pagetype.NATION;
+            PageType = Header.pagetype.NATION;
             if ((p != null) && (p.GetType() == typeof(classPageNation)))
             {
                 mColumns = ((classPageNation)p).mColumns;
@@ -50,7 +50,7 @@ namespace Oblazo
         #endregion
 
         public override string Description() { return Header.NationDescription; }
-        public override int Icon() { return (int)_Header.pageicon.nation; }
+        public override int Icon() { return (int)Header.picIcon.NATION; }
 
     }//end of class..
 

@@ -13,5 +13,5 @@ namespace LinkSystem
 		/// </summary>
 		public string sKey;
 	}
-	public enum LinkType { PAGE, FILE, WEB, POPUP };
+	public enum LinkType { PAGE, FILE, WEB, POPUP, executeable };
 }

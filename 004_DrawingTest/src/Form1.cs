@@ -108,12 +108,12 @@ namespace DrawingTest
 					case System.Windows.Forms.Keys.M:
 						break;
 					case System.Windows.Forms.Keys.N:
-						virtualDesktop2.AddShape(Appearance.shapetype.appearance_rect, "");
+						virtualDesktop2.AddShape(Appearance.shapetype.Note, "");
 						break;
 					case System.Windows.Forms.Keys.O:
 						break;
 					case System.Windows.Forms.Keys.P:
-						virtualDesktop2.AddShape(Appearance.shapetype.appearance_ellipse, "");
+						virtualDesktop2.AddShape(Appearance.shapetype.Circle, "");
 						break;
 					case System.Windows.Forms.Keys.Q:
 						break;
@@ -126,16 +126,16 @@ namespace DrawingTest
 						}
 						break;
 					case System.Windows.Forms.Keys.T:
-						virtualDesktop2.AddShape(Appearance.shapetype.appearance_text, "");
+						virtualDesktop2.AddShape(Appearance.shapetype.Label, "");
 						break;
 					case System.Windows.Forms.Keys.L:
 						if (isfish)
 						{
-							// The note is created as empty-background text, then turned into a
-							// link by setting both its mode and its appearance type.
-							NotePanel nt = virtualDesktop2.AddShape(Appearance.shapetype.appearance_text_empty_bg, "");
-							nt.appearance.shapeMode = Appearance.mode.appearance_link;
-							nt.appearance.AppearanceType = Appearance.appearanceType.at_link;
+							// AddShape turns the Link shape into a note with IsLink set; it stays a
+							// normal (not icon) note.
+							NotePanel nt = virtualDesktop2.AddShape(Appearance.shapetype.Link, "");
+							nt.appearance.shapeMode = Appearance.mode.Normal;
+							nt.appearance.IsLink = true;
 						}
 						break;
 				}

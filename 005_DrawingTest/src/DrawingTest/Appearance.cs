@@ -1509,16 +1509,17 @@ namespace DrawingTest
 
 
         /// <summary>
-        /// Builds the "year month day" prefix for timeline panels whose calendar has years; for
-        /// other panels it clears the prefix. Reads parent.GetType() before the null check, so
-        /// parent must be set.
+        /// Builds the "year month day" prefix for a note on a timeline (TimelineGUID) whose calendar
+        /// has years; for a note on no timeline it clears the prefix. Reads virtualDesktop before
+        /// the null check, so parent must be set.
         /// </summary>
         public void makeDateString( int nYear, int nMonth, int nDay )
         {
-            if (parent.GetType() == typeof( NotePanelTimeline ))
+            NotePanelTimeline timeline = virtualDesktop.GetPanelByGUID( TimelineGUID ) as NotePanelTimeline;
+            if (timeline != null)
             {
 
-                if (((NotePanelTimeline)parent).calendar.HasYears)
+                if (timeline.calendar.HasYears)
                 {
                     // For example 2010, 3, 7 gives "2010 3 7" with no padding.
                     mstringdate = nYear.ToString() + " " + nMonth.ToString() + " " + nDay.ToString();
@@ -2042,7 +2043,7 @@ namespace DrawingTest
                      // Panel is hidden while the image loads and the caption redocks, then shown
                      // again, to avoid drawing intermediate states.
                      parent.Visible = false;
-                    parent.BackgroundImage = Image.FromFile( virtualDesktop.FileLocation + "\\ShipIcons\\" + ap.Image );
+                    parent.BackgroundImage = Image.FromFile( Path.Combine( virtualDesktop.FileLocation.TrimEnd( '\\' ), "ShipIcons", ap.Image ) );
                     parent.captionLabel.Dock =DockStyle.Bottom;
                     parent.Visible = true;
                 }

@@ -489,7 +489,7 @@ namespace DrawingTest
 					string caption = tl.appearance.Captions[index];
 					f.imageComboBox1.SelectedIndex = icon;
 					f.eCaption.Text = caption;
-                    if(tl.calendar.CalendarType != CalType.No)
+                    if(tl.calendar.CalendarType != Appearance.calendertype.Gregorian)
 					{
 						// The month and day lists are zero-based, so January and day 1 are index
 						// 0.
@@ -518,7 +518,7 @@ namespace DrawingTest
 				panel.appearance.TimelineGUID = tl.appearance.GUID;
 
 				DateTime dtx = f.dateAdd.Value;
-                if(tl.calendar.CalendarType != CalType.No)
+                if(tl.calendar.CalendarType != Appearance.calendertype.Gregorian)
 				{
 					NotePanelTimeline.newGenericDate dt = f.getDate();
 					

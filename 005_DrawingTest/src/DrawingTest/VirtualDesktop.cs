@@ -479,7 +479,7 @@ namespace DrawingTest
             }
             else if (shape == Appearance.shapetype.Circle)
             {
-                note = new NotePanelFrame();
+                note = new NotePanelCircle();
             }
             else if (shape == Appearance.shapetype.ThumbnailBar)
             {
