@@ -1,6 +1,5 @@
 using System;
 using System.Drawing;
-using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
@@ -12,63 +11,33 @@ using Appearance = DrawingTest.Appearance;
 namespace VisualDesk.Tests
 {
 	/// <summary>
-	/// Timelines on a desk shown on a form, as Form1 shows it, with the calendars copied to a fresh
-	/// FileLocation. Dialogs are answered while they are open: an fAddDate by the test's answer and
-	/// then OK, any other (a message box) by OK, counted in messages.
+	/// Timelines on a desk shown on a form, as Form1 shows it. An open fAddDate is answered by the
+	/// test's answer and then OK; any other dialog (a message box) by OK, counted in messages.
 	/// </summary>
-	public class TimelineTests : IDisposable
+	public class TimelineTests : DeskTest
 	{
-		readonly Form form = new Form();
-		readonly VirtualDesktop desk = new VirtualDesktop();
-		readonly string folder = Path.Combine(Path.GetTempPath(), "timeline" + Guid.NewGuid().ToString("N"));
 		Action<fAddDate> answer;
-		int messages;
+
+		int messages
+		{
+			get { return Dialogs.Count(d => !d.StartsWith("fAddDate")); }
+		}
 
 		public TimelineTests()
 		{
-			Directory.CreateDirectory(folder);
-			string shipped = Path.GetDirectoryName(typeof(VirtualDesktop).Assembly.Location);
-			foreach (string name in new[] { "greg.xml", "plot.xml" })
+			Answer = f =>
 			{
-				File.Copy(Path.Combine(shipped, name), Path.Combine(folder, name));
-			}
-			form.Size = new Size(1000, 700);
-			desk.Dock = DockStyle.Fill;
-			desk.AllowFullUse = true;
-			form.Controls.Add(desk);
-			form.Show();
-			Application.DoEvents();
-			desk.FileLocation = folder;
-			Application.Idle += AnswerDialogs;
-		}
-
-		public void Dispose()
-		{
-			Application.Idle -= AnswerDialogs;
-			form.Dispose();
-			Directory.Delete(folder, true);
-		}
-
-		void AnswerDialogs(object sender, EventArgs e)
-		{
-			foreach (Form open in Application.OpenForms.Cast<Form>().Where(f => f != form && f.Visible).ToArray())
-			{
-				if (open is fAddDate)
+				if (f is fAddDate)
 				{
-					answer((fAddDate)open);
+					answer((fAddDate)f);
 				}
-				else
-				{
-					messages++;
-				}
-				open.DialogResult = DialogResult.OK;
-			}
+				return DialogResult.OK;
+			};
 		}
 
 		NotePanelTimeline AddTimeline()
 		{
-			ToolStrip bar = (ToolStrip)typeof(VirtualDesktop).GetField("toolStrip1", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(desk);
-			bar.Items["addTimeline"].PerformClick();
+			Click("addTimeline");
 			return desk.Canvas.Controls.OfType<NotePanelTimeline>().First();
 		}
 
@@ -85,11 +54,6 @@ namespace VisualDesk.Tests
 			note.menuAddEditTimeline.PerformClick();
 		}
 
-		static T Child<T>(Control parent, string sName) where T : Control
-		{
-			return (T)parent.Controls.Find(sName, true)[0];
-		}
-
 		// P6: a Gregorian timeline docked at the top from today; its start date moves by the
 		// buttons; Plot jumps to its own year and stays in it; the month panel hides.
 		[Fact]
@@ -102,9 +66,9 @@ namespace VisualDesk.Tests
 			Assert.Equal(DateTime.Today, tl.appearance.timelineStartDate);
 			Assert.Equal(DateTime.Today.Day, tl.startDate.Day);
 
-			Child<Button>(tl, "buttonForward").PerformClick();
+			Find<Button>(tl, "buttonForward").PerformClick();
 			Assert.Equal(DateTime.Today.AddDays(7), tl.appearance.timelineStartDate);
-			Child<Button>(tl, "buttonNextMonth").PerformClick();
+			Find<Button>(tl, "buttonNextMonth").PerformClick();
 			DateTime next = DateTime.Today.AddDays(7).AddMonths(1);
 			Assert.Equal(new DateTime(next.Year, next.Month, 1), tl.appearance.timelineStartDate);
 			Assert.Equal(next.Month, tl.startDate.Month);
@@ -113,7 +77,7 @@ namespace VisualDesk.Tests
 			Assert.False(tl.calendar.HasYears);
 			DateTime plotStart = new DateTime(NotePanelTimeline.PLOT_DEFAULT_YEAR, 1, 1);
 			Assert.Equal(plotStart, tl.appearance.timelineStartDate);
-			Child<Button>(tl, "buttonBack").PerformClick();
+			Find<Button>(tl, "buttonBack").PerformClick();
 			Assert.Equal(plotStart, tl.appearance.timelineStartDate);
 
 			tl.appearance.HideZoomOutPanel = true;
@@ -194,7 +158,7 @@ namespace VisualDesk.Tests
 			trip.appearance.TimelineGUID = tl.appearance.GUID;
 			trip.appearance.makeDateString(2010, 3, 7);
 			Assert.Equal("2010 3 7 - Trip", trip.appearance.CaptionGenerated);
-			NotePanelListOfNotes index = (NotePanelListOfNotes)typeof(VirtualDesktop).GetField("notes", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(desk);
+			NotePanelListOfNotes index = Get<NotePanelListOfNotes>(desk, "notes");
 			Assert.Contains("2010 3 7 - Trip", index.listitems.Cast<object>().Select(i => i.ToString()));
 
 			trip.appearance.TimelineGUID = "";

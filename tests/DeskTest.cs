@@ -1,0 +1,95 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using DrawingTest;
+
+namespace VisualDesk.Tests
+{
+	/// <summary>
+	/// A desk on a shown form, as Form1 places it, working in a fresh folder that holds the shipped
+	/// calendars and ShipIcons. Every modal dialog that opens is answered by Answer (OK unless a
+	/// test says otherwise) and its type and text are kept in Dialogs.
+	/// </summary>
+	public abstract class DeskTest : IDisposable
+	{
+		protected readonly Form form = new Form();
+		protected readonly VirtualDesktop desk = new VirtualDesktop();
+		protected readonly string folder = Path.Combine(Path.GetTempPath(), "desk" + Guid.NewGuid().ToString("N"));
+		protected Func<Form, DialogResult> Answer = f => DialogResult.OK;
+		protected readonly List<string> Dialogs = new List<string>();
+
+		protected DeskTest() : this(true)
+		{
+		}
+
+		/// <summary>bFullUse is what a host grants through AllowFullUse.</summary>
+		protected DeskTest(bool bFullUse)
+		{
+			string shipped = Path.GetDirectoryName(typeof(VirtualDesktop).Assembly.Location);
+			Directory.CreateDirectory(Path.Combine(folder, "ShipIcons"));
+			foreach (string name in new[] { "greg.xml", "plot.xml", Path.Combine("ShipIcons", "frame2.png") })
+			{
+				File.Copy(Path.Combine(shipped, name), Path.Combine(folder, name));
+			}
+			form.Size = new System.Drawing.Size(1000, 700);
+			desk.Dock = DockStyle.Fill;
+			desk.AllowFullUse = bFullUse;
+			form.Controls.Add(desk);
+			form.Show();
+			desk.FileLocation = folder;
+			desk.Links = new LinkSystem.LinkTable(desk.LinkTableFile);
+			Application.Idle += AnswerDialogs;
+		}
+
+		public virtual void Dispose()
+		{
+			Application.Idle -= AnswerDialogs;
+			form.Dispose();
+			Directory.Delete(folder, true);
+		}
+
+		void AnswerDialogs(object sender, EventArgs e)
+		{
+			foreach (Form open in Application.OpenForms.Cast<Form>().Where(f => f != form && f.Visible && f.Modal).ToArray())
+			{
+				Dialogs.Add(open.GetType().Name + ": " + open.Text);
+				open.DialogResult = Answer(open);
+			}
+		}
+
+		/// <summary>A private field of o, declared on its type or a base type.</summary>
+		protected static T Get<T>(object o, string sName)
+		{
+			for (Type t = o.GetType(); t != null; t = t.BaseType)
+			{
+				FieldInfo f = t.GetField(sName, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance);
+				if (f != null)
+				{
+					return (T)f.GetValue(o);
+				}
+			}
+			throw new MissingFieldException(o.GetType().Name, sName);
+		}
+
+		/// <summary>Clicks a toolbar button of the desk, by its field name.</summary>
+		protected void Click(string sButton)
+		{
+			Get<ToolStripButton>(desk, sButton).PerformClick();
+		}
+
+		/// <summary>Clicks a menu item held by o, by its field name.</summary>
+		protected static void Menu(object o, string sItem)
+		{
+			Get<MenuItem>(o, sItem).PerformClick();
+		}
+
+		/// <summary>The first control of that name below parent.</summary>
+		protected static T Find<T>(Control parent, string sName) where T : Control
+		{
+			return (T)parent.Controls.Find(sName, true)[0];
+		}
+	}
+}
