@@ -12,8 +12,30 @@ namespace VisualDesk.Tests
 	/// <summary>
 	/// VisualDesk started from Form1, with no FishCode: the licence check stays in force.
 	/// </summary>
-	public class ProgramTests
+	public class ProgramTests : IDisposable
 	{
+		// Every modal dialog (a message box) is answered by reply and counted.
+		DialogResult reply = DialogResult.Cancel;
+		int asked;
+
+		public ProgramTests()
+		{
+			Application.Idle += Answer;
+		}
+
+		public void Dispose()
+		{
+			Application.Idle -= Answer;
+		}
+
+		void Answer(object sender, EventArgs e)
+		{
+			foreach (Form d in Application.OpenForms.Cast<Form>().Where(x => x.Modal && x.Visible).ToArray())
+			{
+				asked++;
+				d.DialogResult = reply;
+			}
+		}
 		class Program : Form1
 		{
 			public VirtualDesktop Desk
@@ -64,16 +86,6 @@ namespace VisualDesk.Tests
 		[Fact]
 		public void CtrlShortcutsAddShapesAndSaveAndLinkWaitForTheLicence()
 		{
-			int dialogs = 0;
-			EventHandler answer = delegate
-			{
-				foreach (Form d in Application.OpenForms.Cast<Form>().Where(x => x.Modal && x.Visible).ToArray())
-				{
-					dialogs++;
-					d.DialogResult = DialogResult.Cancel;
-				}
-			};
-			Application.Idle += answer;
 			using (Program form = new Program())
 			{
 				form.Show();
@@ -90,10 +102,27 @@ namespace VisualDesk.Tests
 						.Select(n => n.appearance.ShapeType).OrderBy(t => t).ToArray());
 				Assert.Single(desk.Canvas.Controls.OfType<NotePanelCircle>());
 				Assert.DoesNotContain(desk.Canvas.Controls.OfType<NotePanel>(), n => n.appearance.IsLink);
-				Assert.Equal(0, dialogs);
+				Assert.Equal(0, asked);
 				desk.NeedsSave = false;
 			}
-			Application.Idle -= answer;
+		}
+
+		// P12: closing the window with unsaved changes asks first; No keeps it open.
+		[Fact]
+		public void ClosingWithUnsavedChangesAsksFirst()
+		{
+			reply = DialogResult.No;
+			using (Program form = new Program())
+			{
+				form.Show();
+				form.CtrlKey(Keys.N);
+				form.Close();
+				Assert.True(form.Visible);
+				reply = DialogResult.Yes;
+				form.Close();
+				Assert.False(form.Visible);
+				Assert.Equal(2, asked);
+			}
 		}
 	}
 }

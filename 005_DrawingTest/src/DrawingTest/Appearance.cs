@@ -1624,7 +1624,7 @@ namespace DrawingTest
                     // there too; the cast assumes the same parent chain as virtualDesktop.
                     parent.captionLabel.Text = value;
                     
-                        (( VirtualDesktop )parent.Parent.Parent).UpdateListIndex(GUID, value);
+                        (( VirtualDesktop )parent.Parent.Parent).UpdateListIndex(GUID, CaptionGenerated);
 
                 }
             }

@@ -608,10 +608,12 @@ namespace DrawingTest
 
 		/// <summary>
 		/// Turns the caption black until the first 100 ms tick, when myTimer_Tick restores the
-		/// saved colour and drops the timer.
+		/// saved colour and drops the timer. A flash already running is left to finish.
 		/// </summary>
 		public void GuiFlash()
 		{
+			if (myTimer != null)
+				return;
 			old = captionLabel.BackColor;
 			captionLabel.BackColor = Color.Black;
 			myTimer = new System.Windows.Forms.Timer();

@@ -1562,7 +1562,7 @@ namespace DrawingTest
 				if(this.IsKeeper == true)
 				{
 					// In keeper mode, the link table next to the imported file is copied into the
-					// keeper folder. FileInfo.CopyTo throws if a table already exists there.
+					// keeper folder, over the one there, and becomes the desk's link table.
 					System.IO.FileInfo sourceLinkTableFile = new System.IO.FileInfo( openFileDialog1.FileName );	
 					string directory = sourceLinkTableFile.DirectoryName;
 					string fileslink = directory + "\\" + "VisualDeskLinkTable" + ".xml";
@@ -1573,7 +1573,8 @@ namespace DrawingTest
 
 					if(System.IO.File.Exists(fileslink))
 					{
-						sourceLinkTableFile.CopyTo(keeperfileslink);
+						sourceLinkTableFile.CopyTo(keeperfileslink, true);
+						Links = new LinkSystem.LinkTable(keeperfileslink);
 					}
 					
 				}
