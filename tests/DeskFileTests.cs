@@ -33,14 +33,10 @@ namespace VisualDesk.Tests
 			return ((RichTextFull)note.panel1.Controls[VirtualDesktop.RichTextControlName]).richText;
 		}
 
-		public static string Picture(string sFolder, string sName)
+		/// <summary>Message boxes are answered Yes, other dialogs OK.</summary>
+		public static DialogResult MessageOrOk(Form f)
 		{
-			string s = Path.Combine(sFolder, sName);
-			using (Bitmap b = new Bitmap(8, 8))
-			{
-				b.Save(s, System.Drawing.Imaging.ImageFormat.Png);
-			}
-			return s;
+			return f.GetType().Name == "MessageBoxForm" ? DialogResult.Yes : DialogResult.OK;
 		}
 
 		public static string Text(string sFolder, string sName)
@@ -48,17 +44,6 @@ namespace VisualDesk.Tests
 			string s = Path.Combine(sFolder, sName);
 			File.WriteAllText(s, "a file");
 			return s;
-		}
-
-		/// <summary>Answers Mono's file dialog with its own Save / Open button, on the name set.</summary>
-		public static DialogResult Answer(Form f)
-		{
-			if (f.GetType().Name == "DialogForm")
-			{
-				f.Controls.OfType<Button>().First(b => b.Text == "Save" || b.Text == "Open").PerformClick();
-				return DialogResult.OK;
-			}
-			return f.GetType().Name == "MessageBoxForm" ? DialogResult.Yes : DialogResult.OK;
 		}
 	}
 
@@ -76,7 +61,7 @@ namespace VisualDesk.Tests
 				{
 					((fAddDate)f).eCaption.Text = "On the timeline";
 				}
-				return DeskFiles.Answer(f);
+				return DeskFiles.MessageOrOk(f);
 			};
 		}
 
@@ -116,7 +101,7 @@ namespace VisualDesk.Tests
 			DeskFiles.Editor(note).Text = "Packing list";
 			NotePanelTimeline tl = (NotePanelTimeline)Added(() => Click("addTimeline"));
 			note.menuAddEditTimeline.PerformClick();
-			string png = DeskFiles.Picture(folder, "pic.png");
+			string png = Png("pic.png", 8, 8, Color.White);
 			string doc = DeskFiles.Text(folder, "doc.txt");
 			NotePanel pic = desk.AddShape(Appearance.shapetype.Picture, png, 400, 300);
 			NotePanel file = desk.AddShape(Appearance.shapetype.File, doc, 500, 320);
@@ -234,8 +219,8 @@ namespace VisualDesk.Tests
 		public void PanelFilesAreSavedAsLinkTableKeys()
 		{
 			NotePanelPicturePicker pp = (NotePanelPicturePicker)desk.AddShape(Appearance.shapetype.ThumbnailBar, "");
-			string a = DeskFiles.Picture(folder, "a.png");
-			string b = DeskFiles.Picture(folder, "b.png");
+			string a = Png("a.png", 8, 8, Color.White);
+			string b = Png("b.png", 8, 8, Color.White);
 			pp.Files = new[] { a, "", b };
 			int before = desk.Links.Count();
 			string[] keys = pp.appearance.Files;
@@ -319,7 +304,7 @@ namespace VisualDesk.Tests
 
 		public KeeperTests()
 		{
-			Answer = DeskFiles.Answer;
+			Answer = DeskFiles.MessageOrOk;
 			keep = Path.Combine(folder, "keeper");
 			Directory.CreateDirectory(keep);
 			host.Text = "Host";
@@ -436,7 +421,7 @@ namespace VisualDesk.Tests
 		public void ImportFromFileBringsItsLinkedFiles()
 		{
 			AddLink();
-			string png = DeskFiles.Picture(folder, "pic.png");
+			string png = Png("pic.png", 8, 8, Color.White);
 			NotePanelPicturePicker pp = (NotePanelPicturePicker)desk.AddShape(Appearance.shapetype.ThumbnailBar, "");
 			pp.AddPicture(png);
 			string doc = DeskFiles.Text(folder, "doc.txt");

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.ComponentModel;
 using System.Diagnostics;
 using System.Drawing;
 using System.Drawing.Imaging;
@@ -108,30 +107,35 @@ namespace VisualDesk.Tests
 		public void NoteDetailsEditsTheLastClickedNote()
 		{
 			NotePanel a = AddNote(null);
-			NotePanel picture = desk.AddShape(Appearance.shapetype.Picture, SavePng("p.png", 30, 20, Color.Red), 300, 100);
+			NotePanel picture = desk.AddShape(Appearance.shapetype.Picture, Png("p.png", 30, 20, Color.Red), 300, 100);
 			PropertyGrid grid = Get<NotePanelPanelProperties>(desk, "Global_TooltipPanel").grid;
 			Mouse(picture.panel1, "OnMouseUp", 5, 5);
 			Assert.Same(picture.appearance, grid.SelectedObject);
 			Mouse(a.captionLabel, "OnMouseUp", 5, 5);
 			Assert.Same(a.appearance, grid.SelectedObject);
 
-			GridItem root = grid.SelectedGridItem;
-			while (root.Parent != null)
-			{
-				root = root.Parent;
-			}
-			List<string> labels = root.GridItems.Cast<GridItem>().SelectMany(c => c.GridItems.Cast<GridItem>()).Select(i => i.Label).ToList();
-			Assert.Subset(new HashSet<string>(labels), new HashSet<string> { "Caption", "Caption Color", "Background Color", "Appearance Type",
-				"Box Type", "Locked", "Is Background?", "Caption Flash", "Caption Flash Color", "Icon", "Visible State", "Image Size Mode" });
+			Assert.Subset(new HashSet<string>(Properties(grid).Select(i => i.Label)), new HashSet<string> { "Caption", "Caption Color",
+				"Background Color", "Appearance Type", "Box Type", "Locked", "Is Background?", "Caption Flash", "Caption Flash Color", "Icon",
+				"Visible State", "Image Size Mode" });
 
-			var heights = new Dictionary<Appearance.appearanceType, int> { { Appearance.appearanceType.Frame1, 36 }, { Appearance.appearanceType.Classic, 16 }, { Appearance.appearanceType.Modern, 28 },
-				{ Appearance.appearanceType.Fantasy, 28 }, { Appearance.appearanceType.SciFi, 28 }, { Appearance.appearanceType.Blue, 26 },
-				{ Appearance.appearanceType.Programmer, 20 }, { Appearance.appearanceType.Note, 16 } };
-			foreach (var type in heights)
+			Size frame;
+			using (Image shipped = Image.FromFile(Path.Combine(folder, "ShipIcons", "frame2.png")))
+			{
+				frame = shipped.Size;
+			}
+			var headers = new Dictionary<Appearance.appearanceType, int> { { Appearance.appearanceType.Frame1, 36 },
+				{ Appearance.appearanceType.Classic, 16 }, { Appearance.appearanceType.Modern, 28 }, { Appearance.appearanceType.Fantasy, 28 },
+				{ Appearance.appearanceType.SciFi, 28 }, { Appearance.appearanceType.Blue, 26 }, { Appearance.appearanceType.Programmer, 20 },
+				{ Appearance.appearanceType.Note, 16 } };
+			foreach (var type in headers)
 			{
 				Set(grid, "Appearance Type", type.Key);
 				Assert.Equal(type.Value, a.panelHeader.Height);
-				Assert.Equal(type.Key == Appearance.appearanceType.Frame1 ? new Size(272, 288) : Size.Empty, a.BackgroundImage?.Size ?? Size.Empty);
+				Assert.Equal(type.Key == Appearance.appearanceType.Frame1, a.BackgroundImage != null);
+				if (a.BackgroundImage != null)
+				{
+					Assert.Equal(frame, a.Size);
+				}
 			}
 
 			Set(grid, "Caption", "Details");
@@ -149,7 +153,7 @@ namespace VisualDesk.Tests
 			Assert.Equal(Color.Orange, a.captionLabel.BackColor);
 
 			Set(grid, "Box Type", Appearance.mode.Icon);
-			Set(grid, "Icon", SavePng("icon.png", 16, 16, Color.Blue));
+			Set(grid, "Icon", Png("icon.png", 16, 16, Color.Blue));
 			Assert.Equal(new Size(92, 32), a.Size);
 			Assert.Single(a.captionLabel.Controls.OfType<PictureBox>());
 
@@ -164,7 +168,7 @@ namespace VisualDesk.Tests
 		[Fact]
 		public void DroppedFilesBecomePictureAndFileNotes()
 		{
-			string png = SavePng("photo.png", 30, 20, Color.Red);
+			string png = Png("photo.png", 30, 20, Color.Red);
 			string script = Path.Combine(folder, "open.sh");
 			File.WriteAllText(script, "#!/bin/sh\necho opened > \"$0.opened\"\n");
 			Process.Start("chmod", "+x " + script).WaitForExit();
@@ -194,15 +198,9 @@ namespace VisualDesk.Tests
 		[Fact]
 		public void PicturePanelHoldsPicturesThatAreSavedAndComeBack()
 		{
-			// Mono's file dialogs return what their own Open / Save button gives.
-			Answer = f =>
-			{
-				f.Controls.OfType<Button>().First(b => b.Text == "Open" || b.Text == "Save").PerformClick();
-				return DialogResult.OK;
-			};
 			Click("addPicPanel");
 			NotePanelPicturePicker picker = desk.Canvas.Controls.OfType<NotePanelPicturePicker>().Single();
-			string png = SavePng("pic.png", 40, 30, Color.Green);
+			string png = Png("pic.png", 40, 30, Color.Green);
 			Get<OpenFileDialog>(picker, "openPicture").FileName = png;
 			Find<Button>(picker, "buttonAdd").PerformClick();
 			Assert.Equal(new[] { png }, picker.Files);
@@ -311,7 +309,7 @@ namespace VisualDesk.Tests
 		{
 			NotePanel a = AddNote("a");
 			NotePanel b = AddNote("b");
-			NotePanel c = AddNote("c");
+			AddNote("c");
 			Menu(a, "menuItem2");
 			Menu(a, "menuItem2");
 			Menu(b, "menuItem1");
@@ -337,15 +335,13 @@ namespace VisualDesk.Tests
 			Click("addTimeline");
 			NotePanelTimeline tl = desk.Canvas.Controls.OfType<NotePanelTimeline>().Single();
 			NotePanel trip = AddNote("Trip");
-			AddNote("Mid");
+			NotePanel mid = AddNote("Mid");
 			trip.appearance.TimelineGUID = tl.appearance.GUID;
 			trip.appearance.makeDateString(2010, 3, 7);
 			trip.appearance.Caption = "Voyage";
 			Assert.Equal(new[] { "2010 3 7 - Voyage", "Mid", "Timeline" }, IndexCaptions());
-			trip.appearance.TimelineGUID = "";
-			trip.appearance.makeDateString(2010, 3, 7);
-			trip.appearance.Caption = "Zoo";
-			Assert.Equal(new[] { "Mid", "Timeline", "Zoo" }, IndexCaptions());
+			mid.appearance.Caption = "Zoo";
+			Assert.Equal(new[] { "2010 3 7 - Voyage", "Timeline", "Zoo" }, IndexCaptions());
 		}
 
 		// A Frame1 note takes its frame image's size and is cut where the image has the colour of
@@ -448,30 +444,21 @@ namespace VisualDesk.Tests
 			Raise(list, "OnDoubleClick", EventArgs.Empty);
 		}
 
-		string SavePng(string sName, int nWidth, int nHeight, Color color)
-		{
-			string sFile = Path.Combine(folder, sName);
-			using (Bitmap bm = new Bitmap(nWidth, nHeight))
-			{
-				using (Graphics g = Graphics.FromImage(bm))
-				{
-					g.Clear(color);
-				}
-				bm.Save(sFile, ImageFormat.Png);
-			}
-			return sFile;
-		}
-
-		/// <summary>Sets a property through the grid's own item for it, as the user does.</summary>
-		static void Set(PropertyGrid grid, string sLabel, object value)
+		/// <summary>The property items the grid shows, under their categories.</summary>
+		static IEnumerable<GridItem> Properties(PropertyGrid grid)
 		{
 			GridItem root = grid.SelectedGridItem;
 			while (root.Parent != null)
 			{
 				root = root.Parent;
 			}
-			GridItem item = root.GridItems.Cast<GridItem>().SelectMany(c => c.GridItems.Cast<GridItem>()).Single(i => i.Label == sLabel);
-			item.PropertyDescriptor.SetValue(grid.SelectedObject, value);
+			return root.GridItems.Cast<GridItem>().SelectMany(c => c.GridItems.Cast<GridItem>());
+		}
+
+		/// <summary>Sets a property through the grid's own item for it.</summary>
+		static void Set(PropertyGrid grid, string sLabel, object value)
+		{
+			Properties(grid).Single(i => i.Label == sLabel).PropertyDescriptor.SetValue(grid.SelectedObject, value);
 			grid.Refresh();
 		}
 

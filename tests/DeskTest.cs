@@ -11,7 +11,8 @@ namespace VisualDesk.Tests
 	/// <summary>
 	/// A desk on a shown form, as Form1 places it, working in a fresh folder that holds the shipped
 	/// calendars and ShipIcons. Every modal dialog that opens is answered by Answer (OK unless a
-	/// test says otherwise) and its type and text are kept in Dialogs.
+	/// test says otherwise) and its type and text are kept in Dialogs; Mono's file dialogs are
+	/// answered first with their own Save / Open button, on the file name the test set.
 	/// </summary>
 	public abstract class DeskTest : IDisposable
 	{
@@ -56,8 +57,27 @@ namespace VisualDesk.Tests
 			foreach (Form open in Application.OpenForms.Cast<Form>().Where(f => f != form && f.Visible && f.Modal).ToArray())
 			{
 				Dialogs.Add(open.GetType().Name + ": " + open.Text);
+				if (open.GetType().Name == "DialogForm")
+				{
+					open.Controls.OfType<Button>().First(b => b.Text == "Save" || b.Text == "Open").PerformClick();
+				}
 				open.DialogResult = Answer(open);
 			}
+		}
+
+		/// <summary>A fresh one-colour PNG in the folder.</summary>
+		protected string Png(string sName, int nWidth, int nHeight, System.Drawing.Color color)
+		{
+			string sFile = Path.Combine(folder, sName);
+			using (System.Drawing.Bitmap bm = new System.Drawing.Bitmap(nWidth, nHeight))
+			{
+				using (System.Drawing.Graphics g = System.Drawing.Graphics.FromImage(bm))
+				{
+					g.Clear(color);
+				}
+				bm.Save(sFile, System.Drawing.Imaging.ImageFormat.Png);
+			}
+			return sFile;
 		}
 
 		/// <summary>A private field of o, declared on its type or a base type.</summary>
