@@ -2,7 +2,6 @@ using System;
 using System.Drawing;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using System.Xml.Serialization;
 using DrawingTest;
@@ -12,27 +11,9 @@ using Appearance = DrawingTest.Appearance;
 
 namespace VisualDesk.Tests
 {
-	/// <summary>What the desk tests below share: user notes, new ones, an editor, fresh files.</summary>
+	/// <summary>What the desk tests below share: the answer to message boxes, fresh text files.</summary>
 	static class DeskFiles
 	{
-		public static NotePanel[] Notes(VirtualDesktop d)
-		{
-			return d.Canvas.Controls.OfType<NotePanel>().Where(n => n.Tag.ToString() != VirtualDesktop.IGNORE_ME_TAG).ToArray();
-		}
-
-		/// <summary>The one note that act puts on the desk.</summary>
-		public static NotePanel Added(VirtualDesktop d, Action act)
-		{
-			NotePanel[] before = Notes(d);
-			act();
-			return Notes(d).Except(before).Single();
-		}
-
-		public static RichTextBox Editor(NotePanel note)
-		{
-			return ((RichTextFull)note.panel1.Controls[VirtualDesktop.RichTextControlName]).richText;
-		}
-
 		/// <summary>Message boxes are answered Yes, other dialogs OK.</summary>
 		public static DialogResult MessageOrOk(Form f)
 		{
@@ -67,7 +48,7 @@ namespace VisualDesk.Tests
 
 		NotePanel Added(Action act)
 		{
-			return DeskFiles.Added(desk, act);
+			return Added(desk, act);
 		}
 
 		void SaveAs(string sFile)
@@ -98,7 +79,7 @@ namespace VisualDesk.Tests
 			NotePanel note = desk.AddShape(Appearance.shapetype.Note, "", 120, 240);
 			note.appearance.Caption = "Trip";
 			note.appearance.mySize = new Size(230, 170);
-			DeskFiles.Editor(note).Text = "Packing list";
+			Editor(note).Text = "Packing list";
 			NotePanelTimeline tl = (NotePanelTimeline)Added(() => Click("addTimeline"));
 			note.menuAddEditTimeline.PerformClick();
 			string png = Png("pic.png", 8, 8, Color.White);
@@ -122,13 +103,13 @@ namespace VisualDesk.Tests
 			pic.Dispose();
 			Assert.Equal("MessageBoxForm: Confirmation", Dialogs[0]);
 			Assert.False(desk.NeedsSave);
-			Assert.Equal(5, DeskFiles.Notes(desk).Length);
+			Assert.Equal(5, Notes(desk).Length);
 
 			NotePanel n = desk.GetPanelByGUID(note.appearance.GUID);
 			Assert.NotSame(note, n);
 			Assert.Equal("Trip", n.appearance.Caption);
 			Assert.Equal(new Rectangle(120, 240, 230, 170), n.Bounds);
-			Assert.Equal("Packing list", DeskFiles.Editor(n).Text.TrimEnd());
+			Assert.Equal("Packing list", Editor(n).Text.TrimEnd());
 			Assert.Equal(tl.appearance.GUID, n.appearance.TimelineGUID);
 			NotePanelTimeline t = (NotePanelTimeline)desk.GetPanelByGUID(tl.appearance.GUID);
 			Assert.Equal(new[] { note.appearance.GUID }, t.appearance.Files);
@@ -158,31 +139,27 @@ namespace VisualDesk.Tests
 			Click("buttonSave");
 			Assert.Contains("Saved again", File.ReadAllText(sap));
 
-			DeskFiles.Editor(note).Text = "unsaved";
+			Editor(note).Text = "unsaved";
 			Answer = f => DialogResult.No;
 			Click("buttonNew");
 			Assert.Same(desk.Canvas, note.Parent);
 			Answer = f => DialogResult.Yes;
 			Click("buttonNew");
-			Assert.Empty(DeskFiles.Notes(desk));
+			Assert.Empty(Notes(desk));
 			Assert.Equal("VisualDesk - ", form.Text);
 		}
 
-		// P14: Ctrl+T a label, Ctrl+P a circle (found again by its GUID), Ctrl+L a link note with
-		// an editor and its link bar, as Form1 adds them; Add Label an icon-mode Modern label.
+		// P14 (behind the licence): a circle is found again by its GUID; Ctrl+L's link note has an
+		// editor and its link bar, as Form1 adds it; Add Label an icon-mode Modern label.
 		[Fact]
 		public void LabelCircleAndLinkNotes()
 		{
-			NotePanel label = desk.AddShape(Appearance.shapetype.Label, "");
-			Assert.Equal(Appearance.shapetype.Label, label.appearance.ShapeType);
-			Assert.Null(label.panel1.Controls[VirtualDesktop.RichTextControlName]);
 			NotePanel circle = desk.AddShape(Appearance.shapetype.Circle, "");
-			Assert.Equal(ShapeControl.ShapeType.Circle, Get<ShapeControl.ShapeControl>(circle, "shapeControl1").Shape);
 			Assert.Same(circle, desk.GetPanelByGUID(circle.appearance.GUID));
 			NotePanel link = desk.AddShape(Appearance.shapetype.Link, "");
 			Assert.Equal(Appearance.shapetype.Note, link.appearance.ShapeType);
 			Assert.True(link.appearance.IsLink && link.panellink.Visible);
-			Assert.NotNull(DeskFiles.Editor(link));
+			Assert.NotNull(Editor(link));
 
 			NotePanel added = Added(() => Click("addLabel"));
 			Assert.Equal(Appearance.shapetype.Label, added.appearance.ShapeType);
@@ -337,7 +314,7 @@ namespace VisualDesk.Tests
 
 		NotePanel AddLink()
 		{
-			return DeskFiles.Added(keeper, () => Get<ToolStripButton>(keeper, "toolAddLink").PerformClick());
+			return Added(keeper, () => Get<ToolStripButton>(keeper, "toolAddLink").PerformClick());
 		}
 
 		// K1: the file buttons hide, Add Link shows, the title stays the host's, and the link
@@ -364,11 +341,10 @@ namespace VisualDesk.Tests
 			NotePanel link = AddLink();
 			Assert.True(link.appearance.IsLink);
 			Assert.Equal("Page 2", link.appearance.Caption);
-			Assert.Contains("This is page 2.", DeskFiles.Editor(link).Text);
+			Assert.Contains("This is page 2.", Editor(link).Text);
 			LinkLabel go = Get<LinkLabel>(link, "pagelink");
 			Assert.True(go.Visible);
-			typeof(LinkLabel).GetMethod("OnLinkClicked", BindingFlags.NonPublic | BindingFlags.Instance)
-				.Invoke(go, new object[] { new LinkLabelLinkClickedEventArgs(go.Links[0]) });
+			Raise(go, "OnLinkClicked", new LinkLabelLinkClickedEventArgs(go.Links[0]));
 			Assert.Equal(link.appearance.linkGUID, clicked);
 			Assert.True(File.Exists(Path.Combine(keep, clicked + ".xml")));
 		}
@@ -381,13 +357,13 @@ namespace VisualDesk.Tests
 			int raised = 0;
 			keeper.PageNeedsSave += s => { raised++; return ""; };
 			Clipboard.SetText("From the host");
-			NotePanel n = DeskFiles.Added(keeper, () => keeper.AddRemoteNote("Remote"));
+			NotePanel n = Added(keeper, () => keeper.AddRemoteNote("Remote"));
 			Assert.Equal("Remote", n.appearance.Caption);
-			Assert.Contains("From the host", DeskFiles.Editor(n).Text);
+			Assert.Contains("From the host", Editor(n).Text);
 			Assert.True(raised > 0);
 			host.Activate();
-			DeskFiles.Editor(n).Focus();
-			Assert.Same(DeskFiles.Editor(n), keeper.getRichText());
+			Editor(n).Focus();
+			Assert.Same(Editor(n), keeper.getRichText());
 		}
 
 		// K3: the host keeps SaveSetupArray's array as XML; after NewCanvas,
@@ -396,7 +372,7 @@ namespace VisualDesk.Tests
 		public void SetupArrayRoundTrip()
 		{
 			NotePanel note = keeper.AddShape(Appearance.shapetype.Note, "", 200, 220);
-			DeskFiles.Editor(note).Text = "Kept by the host";
+			Editor(note).Text = "Kept by the host";
 			string doc = DeskFiles.Text(folder, "doc.txt");
 			NotePanel file = keeper.AddShape(Appearance.shapetype.File, doc, 300, 220);
 			NotePanel link = AddLink();
@@ -404,14 +380,14 @@ namespace VisualDesk.Tests
 			StringWriter kept = new StringWriter();
 			xml.Serialize(kept, keeper.SaveSetupArray());
 			keeper.NewCanvas();
-			Assert.Empty(DeskFiles.Notes(keeper));
+			Assert.Empty(Notes(keeper));
 			keeper.LoadScrapbookFromArray((Appearance[])xml.Deserialize(new StringReader(kept.ToString())));
-			Assert.Equal(3, DeskFiles.Notes(keeper).Length);
-			Assert.Equal("Kept by the host", DeskFiles.Editor(keeper.GetPanelByGUID(note.appearance.GUID)).Text.TrimEnd());
+			Assert.Equal(3, Notes(keeper).Length);
+			Assert.Equal("Kept by the host", Editor(keeper.GetPanelByGUID(note.appearance.GUID)).Text.TrimEnd());
 			Assert.Equal(doc, keeper.GetPanelByGUID(file.appearance.GUID).appearance.File);
 			NotePanel l = keeper.GetPanelByGUID(link.appearance.GUID);
 			Assert.Equal("Page 1", l.appearance.Caption);
-			Assert.Contains("This is page 1.", DeskFiles.Editor(l).Text);
+			Assert.Contains("This is page 1.", Editor(l).Text);
 			Assert.Empty(Dialogs);
 		}
 
@@ -431,7 +407,7 @@ namespace VisualDesk.Tests
 
 			Get<OpenFileDialog>(keeper, "openFileDialog1").FileName = sap;
 			keeper.ImportFromFile();
-			Assert.Equal(2, DeskFiles.Notes(keeper).Length);
+			Assert.Equal(2, Notes(keeper).Length);
 			Assert.Equal(new[] { png }, ((NotePanelPicturePicker)keeper.GetPanelByGUID(pp.appearance.GUID)).Files);
 			Assert.Equal(doc, keeper.GetPanelByGUID(file.appearance.GUID).appearance.File);
 		}

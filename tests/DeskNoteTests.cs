@@ -5,7 +5,6 @@ using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using DrawingTest;
@@ -85,12 +84,12 @@ namespace VisualDesk.Tests
 			Menu(a, "menuItem4");
 			Assert.Equal(Appearance.mode.Normal, a.appearance.shapeMode);
 
-			Find<RichTextFull>(a, VirtualDesktop.RichTextControlName).richText.SelectedText = "copied text";
+			Editor(a).SelectedText = "copied text";
 			Menu(a, "menuItem7");
 			Menu(desk, "menuItem1");
-			NotePanel copy = Notes().Except(new[] { a, b }).Single();
+			NotePanel copy = Notes(desk).Except(new[] { a, b }).Single();
 			Assert.Equal("Original", copy.appearance.Caption);
-			Assert.Contains("copied text", Find<RichTextFull>(copy, VirtualDesktop.RichTextControlName).richText.Text);
+			Assert.Contains("copied text", Editor(copy).Text);
 
 			Answer = f => DialogResult.No;
 			Menu(a, "menuItem6");
@@ -143,7 +142,7 @@ namespace VisualDesk.Tests
 			Set(grid, "Background Color", Color.Plum);
 			Assert.Equal("Details", a.captionLabel.Text);
 			Assert.Equal(Color.Orange, a.captionLabel.BackColor);
-			Assert.Equal(Color.Plum, Find<RichTextFull>(a, VirtualDesktop.RichTextControlName).richText.BackColor);
+			Assert.Equal(Color.Plum, Editor(a).BackColor);
 
 			Set(grid, "Caption Flash", true);
 			Set(grid, "Caption Flash Color", Color.Lime);
@@ -175,8 +174,8 @@ namespace VisualDesk.Tests
 
 			Point at = desk.Canvas.PointToScreen(new Point(200, 150));
 			Raise(desk.Canvas, "OnDragDrop", new DragEventArgs(new DataObject(DataFormats.FileDrop, new[] { png, script }), 0, at.X, at.Y, DragDropEffects.All, DragDropEffects.All));
-			NotePanel picture = Notes().Single(n => n.appearance.ShapeType == Appearance.shapetype.Picture);
-			NotePanel file = Notes().Single(n => n.appearance.ShapeType == Appearance.shapetype.File);
+			NotePanel picture = Notes(desk).Single(n => n.appearance.ShapeType == Appearance.shapetype.Picture);
+			NotePanel file = Notes(desk).Single(n => n.appearance.ShapeType == Appearance.shapetype.File);
 			Assert.Equal(new Size(30, 20), Find<PictureBox>(picture, Appearance.PICTUREBOX_NAME).Image.Size);
 			Assert.False(picture.panelHeader.Visible);
 			Assert.Equal(script, file.appearance.Caption);
@@ -417,19 +416,12 @@ namespace VisualDesk.Tests
 
 		NotePanel AddNote(string sCaption)
 		{
-			List<NotePanel> before = Notes().ToList();
-			Click("buttonAddNote");
-			NotePanel note = Notes().Except(before).Single();
+			NotePanel note = Added(desk, () => Click("buttonAddNote"));
 			if (sCaption != null)
 			{
 				note.appearance.Caption = sCaption;
 			}
 			return note;
-		}
-
-		IEnumerable<NotePanel> Notes()
-		{
-			return desk.Canvas.Controls.OfType<NotePanel>().Where(n => n.GetType() == typeof(NotePanel));
 		}
 
 		List<string> IndexCaptions()
@@ -460,16 +452,6 @@ namespace VisualDesk.Tests
 		{
 			Properties(grid).Single(i => i.Label == sLabel).PropertyDescriptor.SetValue(grid.SelectedObject, value);
 			grid.Refresh();
-		}
-
-		static void Raise(Control c, string sOn, EventArgs e)
-		{
-			c.GetType().GetMethod(sOn, BindingFlags.NonPublic | BindingFlags.Instance, null, new[] { e.GetType() }, null).Invoke(c, new object[] { e });
-		}
-
-		static void Mouse(Control c, string sOn, int x, int y)
-		{
-			Raise(c, sOn, new MouseEventArgs(MouseButtons.Left, 1, x, y, 0));
 		}
 
 		/// <summary>Hovers at from, presses, moves to to and lets go.</summary>

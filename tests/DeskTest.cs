@@ -5,6 +5,7 @@ using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using DrawingTest;
+using VisualDeskLibrary;
 
 namespace VisualDesk.Tests
 {
@@ -80,8 +81,38 @@ namespace VisualDesk.Tests
 			return sFile;
 		}
 
+		internal static NotePanel[] Notes(VirtualDesktop d)
+		{
+			return d.Canvas.Controls.OfType<NotePanel>().Where(n => n.Tag.ToString() != VirtualDesktop.IGNORE_ME_TAG).ToArray();
+		}
+
+		/// <summary>The one note that act puts on the desk.</summary>
+		internal static NotePanel Added(VirtualDesktop d, Action act)
+		{
+			NotePanel[] before = Notes(d);
+			act();
+			return Notes(d).Except(before).Single();
+		}
+
+		internal static RichTextBox Editor(NotePanel note)
+		{
+			return ((RichTextFull)note.panel1.Controls[VirtualDesktop.RichTextControlName]).richText;
+		}
+
+		/// <summary>Raises an event of c through its protected On... method.</summary>
+		internal static void Raise(Control c, string sOn, EventArgs e)
+		{
+			c.GetType().GetMethod(sOn, BindingFlags.NonPublic | BindingFlags.Instance, null, new[] { e.GetType() }, null).Invoke(c, new object[] { e });
+		}
+
+		/// <summary>A left-button mouse event at x, y.</summary>
+		internal static void Mouse(Control c, string sOn, int x, int y)
+		{
+			Raise(c, sOn, new MouseEventArgs(MouseButtons.Left, 1, x, y, 0));
+		}
+
 		/// <summary>A private field of o, declared on its type or a base type.</summary>
-		protected static T Get<T>(object o, string sName)
+		internal static T Get<T>(object o, string sName)
 		{
 			for (Type t = o.GetType(); t != null; t = t.BaseType)
 			{

@@ -49,11 +49,6 @@ namespace VisualDesk.Tests
 			}
 		}
 
-		static ToolStripItem Button(VirtualDesktop desk, string sName)
-		{
-			return (ToolStripItem)typeof(VirtualDesktop).GetField(sName, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(desk);
-		}
-
 		// P1: Main runs the window; the desk is ready, its file buttons held back by the licence.
 		[Fact]
 		public void MainShowsTheDeskWithNewSaveAndAddLabelDisabled()
@@ -73,7 +68,7 @@ namespace VisualDesk.Tests
 				seen = f.Text + "|" + desk.Canvas.Visible + "|" + details.Visible
 					+ "|" + desk.Canvas.Controls.OfType<NotePanelListOfNotes>().Single().Visible
 					+ "|" + desk.global_options.Visible
-					+ "|" + string.Join(",", new[] { "buttonAddNote", "buttonNew", "buttonSave", "addLabel" }.Select(b => Button(desk, b).Enabled));
+					+ "|" + string.Join(",", new[] { "buttonAddNote", "buttonNew", "buttonSave", "addLabel" }.Select(b => DeskTest.Get<ToolStripItem>(desk, b).Enabled));
 				f.Close();
 			};
 			Application.Idle += look;

@@ -306,8 +306,7 @@ namespace VisualDesk.Tests
 				panel.RemoveFromListButton.PerformClick();
 				Assert.Equal(new[] { "final", "poem" }, panel.StringList);
 
-				typeof(Control).GetMethod("OnDoubleClick", BindingFlags.NonPublic | BindingFlags.Instance)
-					.Invoke(panel.List, new object[] { EventArgs.Empty });
+				DeskTest.Raise(panel.List, "OnDoubleClick", EventArgs.Empty);
 				Assert.Equal(1, changes);
 			}
 		}

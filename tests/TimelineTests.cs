@@ -1,7 +1,6 @@
 using System;
 using System.Drawing;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using DrawingTest;
 using VisualDeskLibrary;
@@ -112,12 +111,11 @@ namespace VisualDesk.Tests
 
 			trip.appearance.ViewState = Appearance.viewstate.Pinned;
 			Control days = tl.panel1.Controls["panelDays"];
-			MethodInfo click = typeof(Control).GetMethod("OnMouseClick", BindingFlags.NonPublic | BindingFlags.Instance);
 			for (int x = 0; x < days.Width && !trip.Visible; x += 6)
 			{
 				for (int y = 0; y < days.Height && !trip.Visible; y += 6)
 				{
-					click.Invoke(days, new object[] { new MouseEventArgs(MouseButtons.Left, 1, x, y, 0) });
+					Mouse(days, "OnMouseClick", x, y);
 				}
 			}
 			Assert.True(trip.Visible);
