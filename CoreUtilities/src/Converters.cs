@@ -39,26 +39,23 @@ namespace CoreUtilities
 	/// </summary>
 	public class EnumDescConverter : EnumConverter
 	{
-		protected Type myVal;
-
 		public EnumDescConverter(Type type) : base(type)
 		{
-			myVal = type;
 		}//end of constructor..
 
 		private string GetDescription(object value)
 		{
-			string sName = Enum.GetName(myVal, value);
+			string sName = Enum.GetName(EnumType, value);
 			if (sName == null)
 				return value.ToString();
-			FieldInfo fi = myVal.GetField(sName);
+			FieldInfo fi = EnumType.GetField(sName);
 			DescriptionAttribute[] attributes = (DescriptionAttribute[])fi.GetCustomAttributes(typeof(DescriptionAttribute), false);
 			return attributes.Length > 0 ? attributes[0].Description : sName;
 		}//end of method..
 
 		public override object ConvertTo(ITypeDescriptorContext context, CultureInfo culture, object value, Type destType)
 		{
-			if (destType == typeof(string) && value != null && value.GetType() == myVal)
+			if (destType == typeof(string) && value != null && value.GetType() == EnumType)
 			{
 				return GetDescription(value);
 			}
@@ -69,7 +66,7 @@ namespace CoreUtilities
 		{
 			if (value is string)
 			{
-				foreach (object o in Enum.GetValues(myVal))
+				foreach (object o in Enum.GetValues(EnumType))
 				{
 					if (GetDescription(o) == (string)value)
 						return o;

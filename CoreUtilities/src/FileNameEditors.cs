@@ -46,7 +46,7 @@ namespace CoreUtilities
 		{
 			using (OpenFileDialog dialog = new OpenFileDialog())
 			{
-				dialog.Filter = "Images (*.bmp;*.gif;*.jpg;*.jpeg;*.png)|*.bmp;*.gif;*.jpg;*.jpeg;*.png|All files (*.*)|*.*";
+				dialog.Filter = Filter(context);
 				if (value is string && File.Exists((string)value))
 				{
 					dialog.FileName = (string)value;
@@ -57,6 +57,11 @@ namespace CoreUtilities
 				}
 			}
 			return value;
+		}//end of method..
+
+		protected virtual string Filter(ITypeDescriptorContext context)
+		{
+			return "Images (*.bmp;*.gif;*.jpg;*.jpeg;*.png)|*.bmp;*.gif;*.jpg;*.jpeg;*.png|All files (*.*)|*.*";
 		}//end of method..
 	}//end of class..
 }//end of namespace..

@@ -1,7 +1,5 @@
 using System;
 using System.ComponentModel;
-using System.Drawing.Design;
-using System.Windows.Forms;
 
 namespace VisualDeskLibrary
 {
@@ -31,38 +29,16 @@ namespace VisualDeskLibrary
 	/// Property-grid editor of a file name: the "..." button opens a file dialog, filtered by the
 	/// property's FileDialogFilterAttribute, that starts at the current file. Cancel keeps the value.
 	/// </summary>
-	public class UIFilenameEditor : UITypeEditor
+	public class UIFilenameEditor : CoreUtilities.propertyFileNameEditorImage
 	{
-		public override UITypeEditorEditStyle GetEditStyle(ITypeDescriptorContext context)
+		protected override string Filter(ITypeDescriptorContext context)
 		{
-			return UITypeEditorEditStyle.Modal;
-		}
-
-		public override object EditValue(ITypeDescriptorContext context, IServiceProvider provider, object value)
-		{
-			using (OpenFileDialog dialog = new OpenFileDialog())
+			FileDialogFilterAttribute filter = null;
+			if (context != null && context.PropertyDescriptor != null)
 			{
-				dialog.Filter = "All files (*.*)|*.*";
-				if (context != null && context.PropertyDescriptor != null)
-				{
-					FileDialogFilterAttribute filter = (FileDialogFilterAttribute)context.PropertyDescriptor.Attributes[typeof(FileDialogFilterAttribute)];
-					if (filter != null)
-					{
-						dialog.Filter = filter.Filter;
-					}
-				}
-				string sFile = value as string;
-				if (sFile != null && System.IO.File.Exists(sFile))
-				{
-					dialog.InitialDirectory = System.IO.Path.GetDirectoryName(sFile);
-					dialog.FileName = System.IO.Path.GetFileName(sFile);
-				}
-				if (dialog.ShowDialog() == DialogResult.OK)
-				{
-					return dialog.FileName;
-				}
+				filter = (FileDialogFilterAttribute)context.PropertyDescriptor.Attributes[typeof(FileDialogFilterAttribute)];
 			}
-			return value;
+			return filter != null ? filter.Filter : "All files (*.*)|*.*";
 		}
 	}
 }
