@@ -106,7 +106,7 @@ namespace VisualDesk.Tests
 				using (Graphics g = Graphics.FromImage(bmp))
 				{
 					g.PageUnit = GraphicsUnit.Document;
-					StringFormat fmt = StringFormat.GenericTypographic;
+					StringFormat fmt = new StringFormat(StringFormat.GenericTypographic);
 					fmt.FormatFlags = StringFormatFlags.DisplayFormatControl;
 					return bLine ? g.MeasureString("X", Font, 1, fmt).Height
 						: g.MeasureString(s, Font, 0x7fffffff, StringFormat.GenericTypographic).Width;
@@ -142,6 +142,14 @@ namespace VisualDesk.Tests
 			List<string> first = new List<string>(p.Pages);
 			p.Preview();
 			Assert.Equal(first, p.Pages);
+		}
+
+		// Printing leaves the process's shared GenericTypographic as it was (Mono keeps one).
+		[Fact]
+		public void CustomPrintKeepsTheSharedStringFormat()
+		{
+			NewProbe("a\tb").Preview();
+			Assert.Equal(StringAlignment.Near, StringFormat.GenericTypographic.Alignment);
 		}
 
 		// Word wrap, one line per page so each page is a line: lines break after a whole word and
@@ -235,6 +243,32 @@ namespace VisualDesk.Tests
 				Assert.True(row.IsDisposed);
 				Assert.DoesNotContain(row, f.Controls.Cast<Control>());
 			}
+		}
+
+		// X with the message loop running: the row, shown with its 3D border, goes and the loop
+		// goes on (a recreated handle's old window once sent messages to the disposed row).
+		[Fact]
+		public void CustomPanelXUnderTheMessageLoop()
+		{
+			customPanel row = NewFilterRow();
+			// An exception in the loop ends the test, as it ends the program.
+			System.Threading.ThreadExceptionEventHandler caught = (s, e) => { throw e.Exception; };
+			Application.ThreadException += caught;
+			try
+			{
+				using (ShowOnForm(row))
+				{
+					Application.DoEvents();
+					Assert.Equal(BorderStyle.Fixed3D, row.BorderStyle);
+					row.Remove.PerformClick();
+					Application.DoEvents();
+				}
+			}
+			finally
+			{
+				Application.ThreadException -= caught;
+			}
+			Assert.True(row.IsDisposed);
 		}
 
 		// The filter string: types as their values, keywords as LIKE '*x*', quotes doubled, no

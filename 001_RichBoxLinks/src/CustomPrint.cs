@@ -156,7 +156,7 @@ namespace RichBoxLinks
             float px = nLeftMargin;
             float py = nTopMargin;
             System.Text.StringBuilder sb = new System.Text.StringBuilder(0x100);
-            StringFormat fmt = StringFormat.GenericTypographic;
+            StringFormat fmt = new StringFormat(StringFormat.GenericTypographic);
             fmt.FormatFlags = StringFormatFlags.DisplayFormatControl;
             fmt.SetTabStops(0F, new float[]{300});
 

@@ -82,6 +82,15 @@ namespace RichBoxLinks
         private Button remove;
         private ComboBox label;
 
+        /// <summary>
+        /// The border is set before the handle exists: changing it later recreates the handle,
+        /// and under Mono the old window then sends its messages to the row after X disposes it.
+        /// </summary>
+        public customPanel()
+        {
+            this.BorderStyle = BorderStyle.Fixed3D;
+        }
+
         private void InitializeComponent()
         {
             this.SuspendLayout();
@@ -181,11 +190,6 @@ namespace RichBoxLinks
         {
             base.OnCreateControl();
             // here it is safe to do CreateControl on a child control
-            this.BorderStyle = BorderStyle.Fixed3D;
-            // Changing the border recreates the handle, which runs this method again first; the
-            // row is then built already and must not be built twice.
-            if (label != null)
-                return;
             this.Height = 25;
 
             label = new ComboBox();

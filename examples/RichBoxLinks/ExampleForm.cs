@@ -133,7 +133,8 @@ namespace RichBoxLinksExample
 
 		private void filterRow_DataChanged(object sender, RichBoxLinks.customPanel.CustomEventArgs e)
 		{
-			if (this.filterRow.IsDisposed)
+			// X raises DataChanged with itself as sender, just before the row goes.
+			if (sender == this.filterRow.Remove)
 				this.conditionLabel.Text = "Condition: row removed";
 			else
 				this.conditionLabel.Text = "Condition: " + this.filterRow.BuildCurrentSqlString();
