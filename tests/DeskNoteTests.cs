@@ -414,6 +414,60 @@ namespace VisualDesk.Tests
 			Assert.Empty(Dialogs);
 		}
 
+		// Delete this Note in Mono's order: the menu's Click, then the caption's right-button
+		// MouseUp on the deleted note; the desk goes on and shows the next clicked note.
+		[Fact]
+		public void DeleteThenTheCaptionsMouseUpLeavesTheDeskRunning()
+		{
+			NotePanel gone = AddNote(null);
+			NotePanel next = AddNote(null);
+			Answer = f => DialogResult.Yes;
+			Menu(gone, "menuItem6");
+			Raise(gone.captionLabel, "OnMouseUp", new MouseEventArgs(MouseButtons.Right, 1, 5, 5, 0));
+			Mouse(next.captionLabel, "OnMouseUp", 5, 5);
+			Assert.Same(next.appearance, Get<NotePanelPanelProperties>(desk, "Global_TooltipPanel").grid.SelectedObject);
+		}
+
+		// Renaming the note of the selected last index entry renames the entry and keeps the index whole.
+		[Fact]
+		public void RenamingTheSelectedLastIndexEntryKeepsTheIndex()
+		{
+			AddNote("A");
+			AddNote("B");
+			NotePanel last = AddNote("C");
+			Click("bIndex");
+			Get<NotePanelListOfNotes>(desk, "notes").listBox1.SelectedIndex = 2;
+			last.appearance.Caption = "D";
+			Assert.Equal(new[] { "A", "B", "D" }, IndexCaptions());
+		}
+
+		// Caption Flash in Mono's order (enter header, enter caption, leave caption, leave header):
+		// the flash colour while the mouse is over it, its own colour after.
+		[Fact]
+		public void CaptionFlashTurnsBackInMonosOrder()
+		{
+			NotePanel note = AddNote(null);
+			note.appearance.CaptionBackgroundColor = Color.Orange;
+			note.appearance.FlashColor = Color.Lime;
+			note.appearance.Flash = true;
+			Raise(note.panelHeader, "OnMouseEnter", EventArgs.Empty);
+			Raise(note.captionLabel, "OnMouseEnter", EventArgs.Empty);
+			Assert.Equal(Color.Lime, note.captionLabel.BackColor);
+			Raise(note.captionLabel, "OnMouseLeave", EventArgs.Empty);
+			Raise(note.panelHeader, "OnMouseLeave", EventArgs.Empty);
+			Assert.Equal(Color.Orange, note.captionLabel.BackColor);
+		}
+
+		// After Frame1, another type lays the caption out as on a new note.
+		[Fact]
+		public void LeavingFrame1RestoresTheCaptionLayout()
+		{
+			NotePanel note = AddNote(null);
+			note.appearance.AppearanceType = Appearance.appearanceType.Frame1;
+			note.appearance.AppearanceType = Appearance.appearanceType.Modern;
+			Assert.Equal(DockStyle.Fill, note.captionLabel.Dock);
+		}
+
 		NotePanel AddNote(string sCaption)
 		{
 			NotePanel note = Added(desk, () => Click("buttonAddNote"));

@@ -130,6 +130,16 @@ namespace VisualDesk.Tests
 			Assert.Equal(1, messages);
 		}
 
+		// Show / Hide All Timeline Notes on a timeline with no entries do nothing.
+		[Fact]
+		public void ShowAndHideAllOnATimelineWithNoEntries()
+		{
+			NotePanelTimeline tl = AddTimeline();
+			tl.contextMenu1.MenuItems[8].PerformClick();
+			tl.contextMenu1.MenuItems[9].PerformClick();
+			Assert.Equal(0, messages);
+		}
+
 		// Hiding the month panel halves the height and showing it doubles it, only on a change.
 		[Fact]
 		public void HideZoomOutPanelHalvesAndDoublesOnlyOnChange()

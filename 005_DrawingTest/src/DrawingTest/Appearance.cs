@@ -1984,13 +1984,15 @@ namespace DrawingTest
         }
 
         /// <summary>
-        /// Also resets padding, which Frame1 sets to leave space around its frame image.
+        /// Also resets padding, which Frame1 sets to leave space around its frame image, and the
+        /// caption, which it docks at the bottom of the header.
         /// </summary>
         private void RemoveImage()
         {
             parent.Visible = true;
             parent.BackgroundImage = null;
             parent.Padding = new Padding( 0, 0, 0, 0 );
+            parent.captionLabel.Dock = DockStyle.Fill;
 
         }
 

@@ -662,8 +662,9 @@ namespace DrawingTest
 
 		private void panelHeader_MouseEnter(object sender, EventArgs e)
 		{
-			// Remembers the current colour so MouseLeave can restore it.
-			if (appearance.Flash)
+			// Remembers the current colour so MouseLeave can restore it; Mono enters the caption
+			// while still in the header, when the flash colour is already on.
+			if (appearance.Flash && captionLabel.BackColor != appearance.FlashColor)
 			{
 				this.old = captionLabel.BackColor;
 				captionLabel.BackColor = appearance.FlashColor;
@@ -937,7 +938,7 @@ namespace DrawingTest
 			if (appearance.ShapeType == Appearance.shapetype.Timeline)
 			{
 				VirtualDesktop df = (VirtualDesktop)this.Parent.Parent;
-				foreach (string guid in appearance.Files)
+				foreach (string guid in appearance.Files ?? new string[0])
 				{
 					df.OpenNoteWindow(guid, this, 0, 0, false);
 				}
@@ -953,7 +954,7 @@ namespace DrawingTest
 			{
 				VirtualDesktop df = (VirtualDesktop)this.Parent.Parent;
                 NotePanel panel;
-				foreach (string guid in appearance.Files)
+				foreach (string guid in appearance.Files ?? new string[0])
 				{
 					panel = df.GetPanelByGUID(guid);
 					// GUIDs with no panel on the desk are skipped.

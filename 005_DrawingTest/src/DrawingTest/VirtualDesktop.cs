@@ -232,6 +232,11 @@ namespace DrawingTest
 		/// </summary>
 		private NotePanel getObjectsNotePanel(object sender)
 		{
+			// A deleted note's controls have no parents left; Mono can still send them a MouseUp.
+			if (((Control)sender).IsDisposed)
+			{
+				return null;
+			}
 			if( sender.GetType() == typeof(Label))
 			{
 				Label o = sender as Label;

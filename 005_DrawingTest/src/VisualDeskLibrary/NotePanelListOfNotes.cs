@@ -151,13 +151,15 @@ namespace VisualDeskLibrary
 
 		/// <summary>
 		/// A list box does not see changes to a bound ArrayList, so it is bound afresh. An empty
-		/// list is left unbound: Mono's ListBox throws when bound to one.
+		/// list is left unbound: Mono's ListBox throws when bound to one. The list's position is
+		/// kept from the last binding, and selected again: it is first brought inside the list.
 		/// </summary>
 		private void Rebind()
 		{
 			listBox1.DataSource = null;
 			if (listitems != null && listitems.Count > 0)
 			{
+				((CurrencyManager)listBox1.BindingContext[listitems]).Refresh();
 				listBox1.DataSource = listitems;
 			}
 		}
