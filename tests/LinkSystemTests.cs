@@ -22,7 +22,7 @@ namespace VisualDesk.Tests
 			return r;
 		}
 
-		// L1: add, get, delete, count, save and load the file.
+		// L1: add, get, delete, count, save and load the file; a broken file is closed again.
 		[Fact]
 		public void AddGetDeleteSaveAndLoad()
 		{
@@ -45,6 +45,11 @@ namespace VisualDesk.Tests
 			Assert.Equal("notes", r.sText);
 			Assert.Equal("notes.txt", r.sFileName);
 			Assert.Equal(LinkType.FILE, r.linkType);
+
+			// A file that does not parse throws and is left closed, so it can be written again.
+			File.WriteAllText(file, "<ArrayOfLinkTableRecord>");
+			Assert.ThrowsAny<System.Exception>(() => new LinkTable(file));
+			Assert.True(table.Save());
 		}
 
 		// A new key is the highest + 1 (the caller's key is overwritten, gaps stay), also for keys

@@ -218,7 +218,8 @@ namespace VisualDesk.Tests
 			return row;
 		}
 
-		// R3: a chosen field gives its condition, a condition read back fills the row, X removes it.
+		// R3: a new row starts on Retired; a chosen field gives its condition, a condition read
+		// back fills the row, X removes it.
 		[Fact]
 		public void CustomPanelBuildsReadsBackAndRemovesItsCondition()
 		{
@@ -228,6 +229,8 @@ namespace VisualDesk.Tests
 			using (Form f = ShowOnForm(row))
 			{
 				Assert.Equal(5, row.Controls.Count);
+				Assert.Equal("Retired", row.Combo.Text);
+				Assert.Equal("=", row.Operand.Text);
 				row.Combo.SelectedItem = "Hits";
 				Assert.Equal("AND (Hits = 'True')", row.BuildCurrentSqlString());
 
@@ -272,14 +275,15 @@ namespace VisualDesk.Tests
 		}
 
 		// The filter string: types as their values, keywords as LIKE '*x*', quotes doubled, no
-		// joiner on the first row, "" while a field is empty; and the parse of each back.
+		// joiner on the first row (set before it is shown), "" while a field is empty; and the
+		// parse of each back, quotes and brackets in a value kept.
 		[Fact]
 		public void CustomPanelFilterStringAndItsParse()
 		{
 			customPanel row = NewFilterRow();
+			row.FirstPanel = true;
 			using (ShowOnForm(row))
 			{
-				row.FirstPanel = true;
 				Assert.False(row.AndOr.Enabled);
 				row.Combo.SelectedItem = "Device";
 				Assert.Equal("", row.BuildCurrentSqlString());
@@ -295,6 +299,8 @@ namespace VisualDesk.Tests
 				row.Combo.SelectedItem = "Name";
 				row.EqualsResult.Text = "O'Neil";
 				Assert.Equal("(Name = 'O''Neil')", row.BuildCurrentSqlString());
+				row.FillGUIWithSqlString("(Name = 'O''Neil (Jr)')", 0);
+				Assert.Equal("O'Neil (Jr)", row.EqualsResult.Text);
 
 				row.FillGUIWithSqlString("(DeviceType <> '5')", 0);
 				Assert.Equal("Device", row.Combo.Text);
@@ -314,7 +320,7 @@ namespace VisualDesk.Tests
 		}
 
 		// R4: the list set by the host shows sorted; add, remove the selected item, multi-select
-		// for keywords, and a double-click raises DataChanged.
+		// for keywords, and a double-click raises DataChanged for keywords alone.
 		[Fact]
 		public void StringPanelEditsItsList()
 		{
@@ -340,6 +346,9 @@ namespace VisualDesk.Tests
 				panel.RemoveFromListButton.PerformClick();
 				Assert.Equal(new[] { "final", "poem" }, panel.StringList);
 
+				DeskTest.Raise(panel.List, "OnDoubleClick", EventArgs.Empty);
+				Assert.Equal(1, changes);
+				panel.ForKeywords = false;
 				DeskTest.Raise(panel.List, "OnDoubleClick", EventArgs.Empty);
 				Assert.Equal(1, changes);
 			}

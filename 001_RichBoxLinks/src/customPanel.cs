@@ -199,6 +199,8 @@ namespace RichBoxLinks
             label.Parent = this;
             label.Visible = true;
             label.SelectedIndexChanged += new EventHandler(label_SelectedIndexChanged);
+            // FirstPanel may have been set before the box existed.
+            this.FirstPanel = this.bFirstPanel;
 
             combo = new ComboBox();
             combo.Name = "comboFilterType";
@@ -250,10 +252,10 @@ namespace RichBoxLinks
             this.equals.BringToFront();
             this.remove.BringToFront();
             this.combo.Sorted = true;
-            // The combo is sorted, so the selected index 5 refers to a position in the sorted
-            // display list, not to COMBO_STRINGS[5].
+            // The combo is sorted, so the first field is chosen by its name, COMBO_STRINGS[5],
+            // and not by its position in the sorted display list.
             this.combo.Items.AddRange(COMBO_STRINGS);
-            this.combo.SelectedIndex = 5;
+            this.combo.SelectedItem = COMBO_STRINGS[5];
             // Called directly so the operator and value boxes fill for the first field before the
             // user changes anything.
             combo_SelectedIndexChanged(combo, null);
@@ -471,12 +473,11 @@ namespace RichBoxLinks
             string sCompare = "";
             string sRight = "";
 
-            // Brackets, quotes and asterisks are turned into spaces, so a value that contains any
-            // of them comes back altered.
-            sSql = sSql.Replace('(', ' ');
-            sSql = sSql.Replace(')', ' ');
-            sSql = sSql.Replace('\'', ' ');
-            sSql = sSql.Replace('*', ' ');
+            // Only the outer brackets are dropped here; the quotes round the value come off below,
+            // so a value that holds brackets or quotes comes back as it was built.
+            sSql = sSql.Trim();
+            if (sSql.StartsWith("(") && sSql.EndsWith(")"))
+                sSql = sSql.Substring(1, sSql.Length - 2);
             sSql = sSql.Trim();
             int nIndex = -1;
             int nCompareLength = 2;
@@ -527,6 +528,12 @@ namespace RichBoxLinks
             sRight = sSql.Substring(nIndex + nCompareLength, sSql.Length - nIndex - nCompareLength);
             sLeft = sLeft.Trim();
             sRight = sRight.Trim();
+            // The quotes round the value go and doubled quotes are single again; LIKE also drops
+            // the asterisks that BuildCurrentSqlString put round a keyword.
+            if (sRight.Length > 1 && sRight.StartsWith("'") && sRight.EndsWith("'"))
+                sRight = sRight.Substring(1, sRight.Length - 2).Replace("''", "'");
+            if (sCompare == LIKE)
+                sRight = sRight.Trim('*');
             // An unknown field name leaves the combo's current selection as it was.
             for (int i = 0; i < this.COMBO_FIELDS.Length; i++)
             {

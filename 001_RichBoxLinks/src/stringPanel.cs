@@ -210,9 +210,9 @@ namespace RichBoxLinks
 
         private void list_DoubleClick(object sender, EventArgs e)
         {
-            // Double-clicking an item raises DataChanged with a null sender and null args, so
-            // handlers must not read either of them.
-            if (DataChanged != null)
+            // With ForKeywords, double-clicking an item raises DataChanged with a null sender and
+            // null args, so handlers must not read either of them.
+            if (DataChanged != null && this.forKeywords)
             {
                 DataChanged(null, null);
             }

@@ -36,9 +36,16 @@ namespace LinkSystem
 
 				TextReader r = new StreamReader(sFileName);
 
-				// Deserialize the LinkTableRecords array.
-				LinkTableRecord[] myLinks = (LinkTableRecord[]) x.Deserialize(r);
-				r.Close();
+				// Deserialize the LinkTableRecords array; a file that does not parse is still closed.
+				LinkTableRecord[] myLinks;
+				try
+				{
+					myLinks = (LinkTableRecord[]) x.Deserialize(r);
+				}
+				finally
+				{
+					r.Close();
+				}
 				
 				if (myLinks != null)
 				{
