@@ -1,5 +1,6 @@
 using System;
 using System.ComponentModel;
+using System.ComponentModel.Design.Serialization;
 using System.Data;
 using System.Drawing;
 using System.IO;
@@ -132,6 +133,7 @@ namespace VisualDesk.Tests
 
 			classPageModern back = RoundTrip<classPageModern>(hero);
 			Assert.Equal("16", back.Defense);
+			Assert.Equal(5, back.Fortitude);
 			Assert.Equal(hero.Health, back.Health);
 
 			hero.Override = true;
@@ -345,16 +347,18 @@ namespace VisualDesk.Tests
 		{
 			classPagePeople p = new classPagePeople();
 			Assert.Equal(0, p.Age);
-			p.DateOfBirth = DateTime.Today.AddDays(-3650);
+			p.DateOfBirth = DateTime.Today.AddYears(-10);
 			Assert.Equal(10, p.Age);
 			p.DateOfDeath = p.DateOfBirth.AddDays(3649);
 			Assert.Equal(9, p.Age);
 			// A death date not after the birth date measures to today.
 			p.DateOfDeath = p.DateOfBirth.AddDays(-1);
 			Assert.Equal(10, p.Age);
-			// Whole 365-day years: 40 years with 10 leap days are 40 ten days early.
+			// Calendar years: ten days before the 40th birthday is still 39.
 			p.DateOfBirth = new DateTime(1960, 1, 1);
 			p.DateOfDeath = new DateTime(2000, 1, 1).AddDays(-10);
+			Assert.Equal(39, p.Age);
+			p.DateOfDeath = new DateTime(2000, 1, 1);
 			Assert.Equal(40, p.Age);
 		}
 
@@ -477,6 +481,88 @@ namespace VisualDesk.Tests
 			Assert.Equal(10, n.Keywords.Length);
 			Assert.Equal("", n.Keywords[4]);
 			Assert.Equal("y", n.Keywords[5]);
+		}
+
+		[Fact]
+		public void Character_OverrideKeepsHandValues()
+		{
+			classPageModern c = new classPageModern();
+			c.Override = true;
+			c.AttackRating = "7/2";
+			c.Fortitude = 9;
+			c.Will = 4;
+			Assert.Equal("7/2", c.AttackRating);
+			classPageModern back = RoundTrip<classPageModern>(c);
+			Assert.Equal(9, back.Fortitude);
+			Assert.Equal(4, back.Will);
+			Assert.Equal("7/2", back.AttackRating);
+		}
+
+		[Fact]
+		public void Character_ArmorAndClassSummary()
+		{
+			Directory.CreateDirectory(Path.Combine(dir, "Equip"));
+			armorStats plate = new armorStats();
+			plate.stats.EquipmentBonus = "3";
+			General.Serialize(plate, Path.Combine(dir, "Equip", "Plate.xml"));
+			classPageModern c = new classPageModern();
+			c.Armor = "Plate";
+			Assert.Equal("8", c.Defense);
+			c.Armor = "";
+			Assert.Equal("5", c.Defense);
+			c.Classes = new string[] { "AB", "B" };
+			Assert.Equal(" AB (1) B (1)", c.ClassSummary);
+		}
+
+		[Fact]
+		public void Converters_InstanceDescriptor()
+		{
+			attack a = new attack();
+			a.Type = "melee";
+			a.Weapon = "Axe";
+			TypeConverter conv = Converter(new classPageModern(), "Attack1");
+			attack back = (attack)((InstanceDescriptor)conv.ConvertTo(a, typeof(InstanceDescriptor))).Invoke();
+			Assert.Equal("melee", back.Type);
+			Assert.Equal("Axe", back.Weapon);
+			Assert.ThrowsAny<Exception>(() => conv.ConvertTo(null, typeof(InstanceDescriptor)));
+			InstanceDescriptor stats = (InstanceDescriptor)Converter(a, "WeaponStats").ConvertTo(new weapon_stats("Slashing"), typeof(InstanceDescriptor));
+			Assert.Equal("Slashing", ((weapon_stats)stats.Invoke()).Type);
+		}
+
+		private class PlainNote : classPageNote { }
+
+		[Fact]
+		public void Pages_CopyKeepsTheirFields()
+		{
+			classPageMarket market = new classPageMarket();
+			market.Editor = "Ed";
+			market.City = "Rome";
+			market.Payment = 0.05;
+			market.Closed = true;
+			market.LastUpdate = new DateTime(2020, 1, 2);
+			market.MaximumWord = 900;
+			classPageMarket copy = new classPageMarket(market);
+			Assert.Equal("Ed", copy.Editor);
+			Assert.Equal("Rome", copy.City);
+			Assert.Equal("", copy.Web);
+			Assert.Equal(0.05, copy.Payment);
+			Assert.True(copy.Closed);
+			Assert.Equal(new DateTime(2020, 1, 2), copy.LastUpdate);
+			Assert.Equal(900, copy.MaximumWord);
+
+			classPagePeople person = new classPagePeople();
+			person.City = "Oslo";
+			Assert.Equal("Oslo", new classPagePeople(person).City);
+
+			PlainNote note = new PlainNote();
+			note.Page = "plain";
+			Assert.Equal("plain", new classPageMiddle(note).Page);
+
+			classPageImage image = new classPageImage();
+			LinkTableRecord record = new LinkTableRecord();
+			record.sFileName = "target.xml";
+			string key = image.linkTable.AddLinkTableRecord(record);
+			Assert.Equal("target.xml", new classPageImage(image).linkTable.GetLinkTableRecord(key).sFileName);
 		}
 
 		[Fact]

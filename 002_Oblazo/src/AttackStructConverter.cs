@@ -46,8 +46,9 @@ namespace Oblazo
         }//end of method..
 
         /// <summary>
-        /// Any exception while converting, including a failed cast when the value is some other
-        /// type, gives an empty string instead of an error in the grid.
+        /// Any exception while converting to a string, including a failed cast when the value is
+        /// some other type, gives an empty string instead of an error in the grid; any other
+        /// conversion passes its error on.
         /// </summary>
         public override object ConvertTo(ITypeDescriptorContext context, CultureInfo culture, object value, Type destType)
         {
@@ -55,8 +56,8 @@ namespace Oblazo
             {
                 if (destType == typeof(InstanceDescriptor))
                 {
-                    ConstructorInfo constructor = typeof(weapon_stats).GetConstructor(new Type[] { typeof(string) });
-                    return new InstanceDescriptor(constructor, new object[] { ((attack)value).Type });
+                    ConstructorInfo constructor = typeof(attack).GetConstructor(new Type[] { typeof(string), typeof(string) });
+                    return new InstanceDescriptor(constructor, new object[] { ((attack)value).Type, ((attack)value).Weapon });
                 }//end of if descriptor..
 
                 // A null value skips this branch and goes to the base converter.
@@ -69,6 +70,7 @@ namespace Oblazo
             }
             catch (Exception)
             {
+                if (destType != typeof(string)) throw;
                 return "";
             }
         }//end of method..

@@ -14,6 +14,16 @@ namespace Oblazo
 		[XmlIgnore]
 		public weapon_stats mWeaponStats;
 
+		/// <summary>
+		/// What a user sets; the item type and stats come from the weapon file when the character
+		/// is built.
+		/// </summary>
+		public attack(string sType, string sWeapon) : this()
+		{
+			mType = sType;
+			mWeapon = sWeapon;
+		}
+
 		public string Type
 		{
 			get { return mType; }

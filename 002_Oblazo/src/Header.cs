@@ -555,6 +555,12 @@ namespace Oblazo
 		{
 			get
 			{
+				// In override mode the rating typed by hand, which the setter keeps in
+				// sAttackRating, is shown.
+				if (Override)
+				{
+					return sAttackRating;
+				}
 				string sRetVal = mAttackRating.ToString();
 
 				// Each full 6 points of rating adds one more attack to the "#/#/#" line. For
@@ -603,12 +609,9 @@ namespace Oblazo
 			}
 			set
 			{
-				// The value is only stored in override mode. Otherwise the save is derived, and an
-				// assignment is dropped.
-				if( Override)
-				{
-					mFortitude = value;
-				}
+				// Stored in either mode, because a saved page sets the saves before Override. Without
+				// Override the next rebuild derives the save again.
+				mFortitude = value;
 			}
 		}
 
@@ -632,10 +635,7 @@ namespace Oblazo
 			}
 			set
 			{
-				if (Override)
-				{
-					mReflex = value;
-				}
+				mReflex = value;
 			}
 
 		}
@@ -660,11 +660,7 @@ namespace Oblazo
 			}
 			set
 			{
-				if (Override)
-				{
-					mWill = value;
-
-				}
+				mWill = value;
 			}
 
 		}
@@ -951,7 +947,7 @@ namespace Oblazo
 				{
 					// Each class name appears once in the summary, followed by its count. For
 					// example {A, B, A} gives " A (2) B (1)".
-					if (sTempSummary.IndexOf(s) < 0)
+					if (sTempSummary.IndexOf(" " + s + " (") < 0)
 					{
 						sTempSummary = sTempSummary + " " + s + " (" + CountClasses(s).ToString() + ")";
 					}
@@ -970,6 +966,8 @@ namespace Oblazo
 				// UpdateAttack are resolved against DataPath.
 				string equipPath = ".\\Equip\\" + mArmorFile + ".xml";
 
+				// No armor file, no armor bonus.
+				mArmor = new armor_stats();
 				if (System.IO.File.Exists(equipPath))
 				{
 					armorStats armor = (armorStats)General.DeSerialize(equipPath, typeof(armorStats));
@@ -1048,11 +1046,12 @@ namespace Oblazo
 			return nRetVal;
 		}
 
+		// One generator for every level: new ones made in quick succession share a time seed and
+		// roll alike.
+		private static Random rand = new Random();
+
 		private void UpdateClassDetails(string sFile, Int32 i, bool bRerollHealth)
 		{
-			Random rand = new Random();
-
-			
 			// This keeps the bare name before sFile becomes a path, because the level count
 			// compares against the plain class names. The local hides the race field inside this
 			// method.
@@ -1436,7 +1435,7 @@ namespace Oblazo
 				if (destinationType == typeof(InstanceDescriptor))
 				{
 					ConstructorInfo ctor = typeof(weapon_stats).GetConstructor(new Type[] { typeof(string) });
-					return new InstanceDescriptor(ctor, new object[] { (weapon_stats)value });
+					return new InstanceDescriptor(ctor, new object[] { ((weapon_stats)value).Type });
 				}
 
 				if (destinationType == typeof(string) && value != null)
@@ -1446,6 +1445,7 @@ namespace Oblazo
 			}
 			catch (Exception)
 			{
+				if (destinationType != typeof(string)) throw;
 				return "";
 			}
 			return base.ConvertTo(context, culture, value, destinationType);

@@ -52,13 +52,14 @@ namespace Oblazo
         {
             this.PageType = Header.pagetype.IMAGE;
 
-            // Image fields are copied only from an exact classPageImage. The hotspot array is then
-            // shared with p, not duplicated.
+            // Image fields and link records are copied only from an exact classPageImage. The
+            // hotspot array is then shared with p, not duplicated.
             if (p != null && p.GetType() == typeof(Oblazo.classPageImage))
             {
                 this.mImage = ((classPageImage)p).mImage;
                 this.mStretch = ((classPageImage)p).mStretch;
                 this.Hotspots = ((classPageImage)p).Hotspots;
+                this.newArray = ((classPageImage)p).linkTable.SetArray();
             }
             // Covers p being null, another page kind, or an image page without hotspots.
             if (Hotspots == null)
@@ -193,14 +194,15 @@ namespace Oblazo
 
         public void RefreshpictureBox(PictureBox pictureBox, bool bDeleteHotspots)
         {
-            // Only Button children are removed. Walking backwards keeps the unvisited indices
-            // valid while removing.
+            // Only Button children are removed, by disposing them. Walking backwards keeps the
+            // unvisited indices valid while removing.
             if (bDeleteHotspots)
                 for (int i = pictureBox.Controls.Count - 1; i >= 0; i--)
                     if (pictureBox.Controls[i].GetType() == typeof(System.Windows.Forms.Button))
                     {
-                        pictureBox.Controls.Remove(pictureBox.Controls[i]);
+                        pictureBox.Controls[i].Dispose();
                     }
+            System.Drawing.Image previous = pictureBox.Image;
             if (System.IO.File.Exists(Image))
             {
                 // Image.FromFile keeps the file open for as long as the bitmap exists.
@@ -212,6 +214,9 @@ namespace Oblazo
             }
             else
                 pictureBox.Image = null;
+            // The previous bitmap is released once replaced, with the file it holds open.
+            if (previous != null)
+                previous.Dispose();
         }
     }
 }

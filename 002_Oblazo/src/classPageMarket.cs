@@ -72,9 +72,8 @@ namespace Oblazo
         }//end of constructor..
 
         /// <summary>
-        /// Only the word limits are copied from another market; every other field declared here
-        /// keeps its type default, so strings are null rather than empty as in the default
-        /// constructor.
+        /// Every field declared here is copied from another market; from any other page they keep
+        /// their type default, so strings are null rather than empty as in the default constructor.
         /// </summary>
         public classPageMarket(classPageNote p) : base(p)
         {
@@ -82,6 +81,16 @@ namespace Oblazo
             // Exact type match; a subclass of classPageMarket copies nothing here.
             if ((p != null) && (p.GetType() == typeof(classPageMarket) ) )
             {//...do base copy..
+                classPageMarket m = (classPageMarket)p;
+                mEditor = m.mEditor; mAddress = m.mAddress; mCity = m.mCity; mProvince = m.mProvince;
+                mPostalCode = m.mPostalCode; mCountry = m.mCountry; mWorkPhone = m.mWorkPhone;
+                mFaxPhone = m.mFaxPhone; mEmail = m.mEmail; mWeb = m.mWeb;
+                mUnsolicited = m.mUnsolicited; mSimultaneous = m.mSimultaneous; mMultiple = m.mMultiple;
+                mQuery = m.mQuery; mClosed = m.mClosed; mOnHiatus = m.mOnHiatus; mAcceptEmail = m.mAcceptEmail;
+                mAvgRespTime = m.mAvgRespTime; mPayment = m.mPayment;
+                mReadingDateStart = m.mReadingDateStart; mReadingDateEnd = m.mReadingDateEnd; mLastUpdate = m.mLastUpdate;
+                bHasReadingPeriod = m.bHasReadingPeriod; bIsAnthology = m.bIsAnthology;
+                publishtype = m.publishtype; markettype = m.markettype;
                 mMinimumWord = ((classPageMarket)p).mMinimumWord ;
                 mMaximumWord = ((classPageMarket)p).mMaximumWord ;
             }//end of if..

@@ -23,13 +23,13 @@ namespace Oblazo
         }
 
         /// <summary>
-        /// When p is not exactly classPageNote it is cast to classPageMiddle. Any other
-        /// classPageNote subclass therefore throws InvalidCastException here.
+        /// The fields declared here are copied only when p is a classPageMiddle; from any other
+        /// classPageNote only the common fields are copied.
         /// </summary>
         public classPageMiddle(classPageNote p)
             : base(p)
         {
-            if (p != null && p.GetType() != typeof(Oblazo.classPageNote))
+            if (p is classPageMiddle)
             {
                 this.sSource = ((classPageMiddle)p).Source;
                 this.RichText = ((classPageMiddle)p).RichText;

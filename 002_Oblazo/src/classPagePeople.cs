@@ -59,8 +59,9 @@ namespace Oblazo
         }
 
         /// <summary>
-        /// This path does not run the parameterless constructor, so the address and contact fields
-        /// stay null. Only the dates come from p, and only when p is exactly classPagePeople.
+        /// This path does not run the parameterless constructor. The fields declared here come from
+        /// p only when p is exactly classPagePeople; otherwise the address and contact fields stay
+        /// null.
         /// </summary>
         public classPagePeople(classPageNote p)
             : base(p)
@@ -72,6 +73,11 @@ namespace Oblazo
             {
                 this.mBirthDate = ((classPagePeople)p).mBirthDate;
                 this.mDeathDate = ((classPagePeople)p).mDeathDate;
+                classPagePeople o = (classPagePeople)p;
+                mCharacter = o.mCharacter; mArchetype = o.mArchetype; mPassword = o.mPassword;
+                mAddress = o.mAddress; mCity = o.mCity; mPostalCode = o.mPostalCode; mCountry = o.mCountry;
+                mProvince = o.mProvince; mHomePhone = o.mHomePhone; mWorkPhone = o.mWorkPhone;
+                mCellPhone = o.mCellPhone; mFaxPhone = o.mFaxPhone; mEmail = o.mEmail; mWeb = o.mWeb;
             }
         }
 
@@ -269,10 +275,9 @@ namespace Oblazo
                 DateTime dt = DateOfDeath;
                 if (dt <= DateOfBirth)
                     dt = System.DateTime.Today;
-                TimeSpan ts = dt - DateOfBirth;
-                // Whole 365-day blocks, ignoring leap days. Forty years that include 10 leap days
-                // span 14610 days, but 40 is already reported at day 14600, ten days early.
-                return ts.Days / 365;
+                // Whole calendar years: one less while the birthday in dt's year is still ahead.
+                int years = dt.Year - DateOfBirth.Year;
+                return DateOfBirth.AddYears(years) > dt ? years - 1 : years;
             }
         }
 
