@@ -240,6 +240,23 @@ namespace VisualDesk.Tests
 			n.appearance.File = "";
 			Assert.Equal(other, n.appearance.File);
 		}
+
+		// A desk file or a calendar that is no XML is reported, and not held open; the desk stays
+		// shown.
+		[Fact]
+		public void MalformedFilesAreReportedAndLeftFree()
+		{
+			string bad = DeskFiles.Text(folder, "bad.sap");
+			Get<OpenFileDialog>(desk, "openFileDialog1").FileName = bad;
+			Click("buttonOpen");
+			Assert.True(desk.Canvas.Visible);
+			Assert.Equal(Cursors.Default, desk.Cursor);
+			File.Open(bad, FileMode.Open, FileAccess.ReadWrite, FileShare.None).Dispose();
+			string greg = DeskFiles.Text(folder, "greg.xml");
+			Click("addTimeline");
+			File.Open(greg, FileMode.Open, FileAccess.ReadWrite, FileShare.None).Dispose();
+			Assert.Equal(2, Dialogs.Count(d => d.StartsWith("MessageBoxForm")));
+		}
 	}
 
 	/// <summary>A desk whose host does not grant full use: the licence check stays in force.</summary>

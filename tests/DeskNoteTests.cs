@@ -155,6 +155,8 @@ namespace VisualDesk.Tests
 			Set(grid, "Icon", Png("icon.png", 16, 16, Color.Blue));
 			Assert.Equal(new Size(92, 32), a.Size);
 			Assert.Single(a.captionLabel.Controls.OfType<PictureBox>());
+			Set(grid, "Icon", Png("icon2.png", 16, 16, Color.Green));
+			Assert.Single(a.captionLabel.Controls.OfType<PictureBox>());
 
 			Mouse(picture.panel1, "OnMouseUp", 5, 5);
 			Set(grid, "Image Size Mode", PictureBoxSizeMode.Zoom);
@@ -466,6 +468,51 @@ namespace VisualDesk.Tests
 			note.appearance.AppearanceType = Appearance.appearanceType.Frame1;
 			note.appearance.AppearanceType = Appearance.appearanceType.Modern;
 			Assert.Equal(DockStyle.Fill, note.captionLabel.Dock);
+		}
+
+		// A note reads the desk's save state; a missing frame picture is reported; a frame note
+		// takes its picture's size.
+		[Fact]
+		public void NoteReadsSaveStateAndFramesShowTheirPicture()
+		{
+			NotePanel note = AddNote(null);
+			desk.NeedsSave = true;
+			Assert.True(note.NotePanelNeedsSave);
+			File.Delete(Path.Combine(folder, "ShipIcons", "frame2.png"));
+			note.appearance.AppearanceType = Appearance.appearanceType.Frame1;
+			Assert.StartsWith("MessageBoxForm", Dialogs.Single());
+			using (NotePanelFrame frame = new NotePanelFrame())
+			{
+				Assert.Equal(new Size(272, 288), frame.Size);
+			}
+		}
+
+		// AddShape makes an index list; a renamed timeline stays a timeline in the index; only a
+		// file's own extension makes a dropped file a picture.
+		[Fact]
+		public void ShapesKeepTheirKinds()
+		{
+			Assert.IsType<NotePanelListOfNotes>(desk.AddShape(Appearance.shapetype.IndexList, ""));
+			Click("addTimeline");
+			desk.Canvas.Controls.OfType<NotePanelTimeline>().Single().appearance.Caption = "Era";
+			Assert.Equal("Timeline", Get<NotePanelListOfNotes>(desk, "notes").listitems.Cast<NotePanelListOfNotes.Listitem>().Single(i => i.sCaption == "Era").sType);
+			Assert.True(VirtualDesktop.IsGraphicFile("/tmp/Photo.JPEG"));
+			Assert.False(VirtualDesktop.IsGraphicFile("/tmp/shots.png/list.txt"));
+		}
+
+		// A copied note is pasted after it is deleted, and after New.
+		[Fact]
+		public void ACopyOutlivesItsNote()
+		{
+			NotePanel a = AddNote(null);
+			Editor(a).SelectedText = "copied text";
+			Menu(a, "menuItem7");
+			Answer = f => DialogResult.Yes;
+			Menu(a, "menuItem6");
+			Menu(desk, "menuItem1");
+			desk.NewCanvas();
+			Menu(desk, "menuItem1");
+			Assert.Contains("copied text", Editor(Notes(desk).Single()).Text);
 		}
 
 		NotePanel AddNote(string sCaption)

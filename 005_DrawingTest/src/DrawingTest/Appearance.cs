@@ -565,7 +565,12 @@ namespace DrawingTest
                                 parent.NotePanelNeedsSave = true;
                         
                                     // A new PictureBox is added to the caption label on every set,
-                                    // so repeated sets add repeated picture boxes.
+                                    // in place of the one before, whose image holds its file open.
+                                    if (parent.captionLabel.Controls.Count > 0)
+                                    {
+                                        ((PictureBox)parent.captionLabel.Controls[0]).Image.Dispose();
+                                        parent.captionLabel.Controls[0].Dispose();
+                                    }
                                     PictureBox picbox = new PictureBox();
                                     picbox.Parent = parent.captionLabel;
                                     picbox.Image = Image.FromFile( value );
@@ -641,7 +646,7 @@ namespace DrawingTest
             }
             // Applies a preset colour scheme: builds a default sky-blue/white-smoke horizontal
             // gradient, clears any background image, then overrides values per preset. Any
-            // exception during styling is swallowed, so a half-applied scheme is possible.
+            // exception during styling is shown, and the scheme is left half-applied.
             set
             {
                 mAppearance = value;
@@ -871,8 +876,9 @@ namespace DrawingTest
                                     break;
                             }
                     }
-                    catch ( Exception )
+                    catch ( Exception ex )
                     {
+                        MessageBox.Show( ex.ToString() );
                     }
                 }
             }
@@ -1825,10 +1831,10 @@ namespace DrawingTest
 
                                 XmlSerializer xs = new XmlSerializer( typeof( Calendar ) );
 
-                                TextReader tr = new StreamReader( filename );
-
-                                cal = ( Calendar )xs.Deserialize( tr );
-                                tr.Close();
+                                using (TextReader tr = new StreamReader( filename ))
+                                {
+                                    cal = ( Calendar )xs.Deserialize( tr );
+                                }
                                 note.calendar = cal;
                                 note.ResetTimeline();
                          

@@ -47,7 +47,7 @@ namespace DrawingTest
 			{
 				if (this.Parent == null)
 					return false;
-				return ((VirtualDesktop)(this.Parent)).NeedsSave;
+				return ((VirtualDesktop)(this.Parent.Parent)).NeedsSave;
 			}
 			set
 			{
@@ -138,7 +138,7 @@ namespace DrawingTest
 					NotePanelNeedsSave = true;
 				}
 			}
-			
+			f.Dispose();
 		}
 
 		public void SetTransparent()
@@ -418,6 +418,7 @@ namespace DrawingTest
 				ps.StartInfo.UseShellExecute = true;
 				ps.StartInfo.FileName = this.appearance.File;
 				ps.Start();
+				ps.Dispose();
 			}
 		}
 
@@ -435,7 +436,8 @@ namespace DrawingTest
 
 		private void menuItem7_Click(object sender, EventArgs e)
 		{
-			((VirtualDesktop)this.Parent.Parent).Copy = this.appearance;
+			// A copy of the appearance, not this note's own, so Paste works once the note is gone.
+			((VirtualDesktop)this.Parent.Parent).Copy = ((VirtualDesktop)this.Parent.Parent).LoadScrapbookSetAppearance(new Appearance(), this.appearance);
 		}
 
 		/// <summary>
@@ -454,6 +456,7 @@ namespace DrawingTest
 				if (tl == null)
 				{
 					MessageBox.Show("No timeline");
+					f.Dispose();
 					return;
 				}
 			
@@ -604,6 +607,7 @@ namespace DrawingTest
 				
 				tl.Refresh();
 			}
+			f.Dispose();
 		}
 
 		/// <summary>
@@ -830,7 +834,7 @@ namespace DrawingTest
 			for (y = 0; y <= bmd.Height - 1; y += 1) 
 			{
 				// Zero width, so nothing is recorded unless a masked pixel starts a run.
-				rect = new Rectangle(x, y, 0, 1);
+				rect = new Rectangle(0, y, 0, 1);
 				currentColor = Color.Transparent;
 				
 				for (x = 0; x <= bmd.Width - 1; x += 1) 
@@ -866,9 +870,11 @@ namespace DrawingTest
 
 			if (ExcludeRectangles.Count > 0) 
 			{
-				GraphicsPath gp = new GraphicsPath();
-				gp.AddRectangles((Rectangle[])ExcludeRectangles.ToArray(typeof(Rectangle)));
-				region.Exclude(gp);
+				using (GraphicsPath gp = new GraphicsPath())
+				{
+					gp.AddRectangles((Rectangle[])ExcludeRectangles.ToArray(typeof(Rectangle)));
+					region.Exclude(gp);
+				}
 			}
 
 			this.Region = region;

@@ -475,8 +475,7 @@ namespace DrawingTest
             {
                 note = new NotePanelListOfNotes();
             }
-
-            if (shape == Appearance.shapetype.Timeline)
+            else if (shape == Appearance.shapetype.Timeline)
             {
                 note = new NotePanelTimeline();
                 note.appearance.FileLocation = this.FileLocation;
@@ -1177,12 +1176,11 @@ namespace DrawingTest
 		}
 
 		/// <summary>
-		/// Matches the extension anywhere in the lowercased name, so "a.jpg.txt" also counts as an
-		/// image.
+		/// Looks at the file's own extension only, so "a.jpg.txt" is no image.
 		/// </summary>
 		public static bool IsGraphicFile(string sFile)
 		{
-			sFile = sFile.ToLower();
+			sFile = System.IO.Path.GetExtension(sFile).ToLower();
 			if (sFile.IndexOf(".png") > -1 || sFile.IndexOf(".jpg") > -1 || sFile.IndexOf(".jpeg") > -1 || sFile.IndexOf(".bmp") > -1 || sFile.IndexOf(".gif") > -1)
 			{
 				return true;
@@ -1466,9 +1464,22 @@ namespace DrawingTest
 			SetFormTitle(sFile);
 
 			System.Xml.Serialization.XmlSerializer mySerializer = new System.Xml.Serialization.XmlSerializer( typeof(Appearance[]) );
-			System.IO.TextReader myReader = new System.IO.StreamReader(sFile);
-			Appearance[]loadobjects = (Appearance[])mySerializer.Deserialize(myReader);
-			myReader.Close();
+			Appearance[]loadobjects;
+			using (System.IO.TextReader myReader = new System.IO.StreamReader(sFile))
+			{
+				try
+				{
+					loadobjects = (Appearance[])mySerializer.Deserialize(myReader);
+				}
+				catch (InvalidOperationException e)
+				{
+					// A file that is no desk is shown as an error and leaves the empty desk shown.
+					MessageBox.Show(e.ToString());
+					this.Canvas.Visible = true;
+					this.Cursor = Cursors.Default;
+					return;
+				}
+			}
 
 			RichBoxLinks.progressForm p = new RichBoxLinks.progressForm(loadobjects.Length, "Loading File");
 			p.StartPosition = FormStartPosition.CenterScreen;
@@ -1640,7 +1651,9 @@ namespace DrawingTest
 				{
 					if(Canvas.Controls[i].Tag.ToString() != VirtualDesktop.IGNORE_ME_TAG)
 					{
-						Canvas.Controls.Remove(Canvas.Controls[i]);
+						Control removed = Canvas.Controls[i];
+						Canvas.Controls.Remove(removed);
+						removed.Dispose();
 					}
 				}
 			}
@@ -1752,7 +1765,7 @@ namespace DrawingTest
 							notes.Remove(sGUID);
 							//change text
 
-							notes.AddNoteToList(sNewCaption, sGUID, notes.appearance.ShapeType.ToString()); 
+							notes.AddNoteToList(sNewCaption, sGUID, s.sType);
 							s = null;
 							return;
 						}

@@ -67,6 +67,7 @@ namespace VisualDeskLibrary
 
 		public NotePanelFrame()
 		{
+			InitializeComponent();
 		}
 	}
 }
