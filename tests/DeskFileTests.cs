@@ -242,7 +242,7 @@ namespace VisualDesk.Tests
 		}
 
 		// A desk file or a calendar that is no XML is reported, and not held open; the desk stays
-		// shown.
+		// shown, and Save asks for a name rather than writing over that file.
 		[Fact]
 		public void MalformedFilesAreReportedAndLeftFree()
 		{
@@ -252,10 +252,13 @@ namespace VisualDesk.Tests
 			Assert.True(desk.Canvas.Visible);
 			Assert.Equal(Cursors.Default, desk.Cursor);
 			File.Open(bad, FileMode.Open, FileAccess.ReadWrite, FileShare.None).Dispose();
+			string text = File.ReadAllText(bad);
+			desk.bSave_Click(null, null);
+			Assert.Equal(text, File.ReadAllText(bad));
 			string greg = DeskFiles.Text(folder, "greg.xml");
 			Click("addTimeline");
 			File.Open(greg, FileMode.Open, FileAccess.ReadWrite, FileShare.None).Dispose();
-			Assert.Equal(2, Dialogs.Count(d => d.StartsWith("MessageBoxForm")));
+			Assert.Equal(3, Dialogs.Count(d => d.StartsWith("MessageBoxForm")));
 		}
 	}
 

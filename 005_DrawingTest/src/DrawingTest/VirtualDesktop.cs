@@ -1473,8 +1473,10 @@ namespace DrawingTest
 				}
 				catch (InvalidOperationException e)
 				{
-					// A file that is no desk is shown as an error and leaves the empty desk shown.
+					// A file that is no desk is shown as an error and leaves the empty desk shown;
+					// Save does not write that desk over the file.
 					MessageBox.Show(e.ToString());
+					Global_File = "";
 					this.Canvas.Visible = true;
 					this.Cursor = Cursors.Default;
 					return;
