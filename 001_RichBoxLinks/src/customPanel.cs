@@ -418,10 +418,10 @@ namespace RichBoxLinks
             // convert combo string into actual SQL string
             for (int i = 0; i < this.COMBO_STRINGS.Length; i++)
             {
-                string sTemp = (string)COMBO_STRINGS[i];
+                string sTemp = COMBO_STRINGS[i];
                 if (sTemp == this.combo.Text)
                 {
-                    sResult = (string)COMBO_FIELDS[i];
+                    sResult = COMBO_FIELDS[i];
                     break;
                 }
             }
