@@ -192,7 +192,7 @@ namespace RichBoxLinks
                 }
                 if (sb.Length > 0)
                 {
-                    sze = gr.MeasureString(sb.ToString(), this._font, 0x7fffffff, StringFormat.GenericTypographic);
+                    sze = gr.MeasureString(sb.ToString(), this._font, int.MaxValue, StringFormat.GenericTypographic);
                     nX = sze.Width;
                 }
                 if ((c == CustomPrint.Eos) || (nX > nPageWidth) || (c == CustomPrint.nNewLine))
