@@ -80,7 +80,7 @@ namespace RichBoxLinks
         private ComboBox operand;
         private ComboBox equals;
         private Button remove;
-        private ComboBox label;
+        private ComboBox andOr;
 
         /// <summary>
         /// The border is set before the handle exists: changing it later recreates the handle,
@@ -111,12 +111,12 @@ namespace RichBoxLinks
                 this.bFirstPanel = value;
                 // On the first row the AND/OR box is disabled, because BuildCurrentSqlString
                 // leaves out the joiner on that row.
-                if (label != null)
+                if (andOr != null)
                 {
                     if (this.bFirstPanel)
-                        label.Enabled = false;
+                        andOr.Enabled = false;
                     else
-                       label.Enabled = true; 
+                       andOr.Enabled = true; 
                 }
             }
         }
@@ -140,11 +140,11 @@ namespace RichBoxLinks
         {
             get
             {
-                return this.label;
+                return this.andOr;
             }
             set
             {
-                this.label = value;
+                this.andOr = value;
             }
 
         }
@@ -192,13 +192,13 @@ namespace RichBoxLinks
             // here it is safe to do CreateControl on a child control
             this.Height = 25;
 
-            label = new ComboBox();
-            label.Items.AddRange(this.ANDOR);
-            label.Text = ANDOR[0];
-            label.Name = "labelIf";
-            label.Parent = this;
-            label.Visible = true;
-            label.SelectedIndexChanged += new EventHandler(label_SelectedIndexChanged);
+            andOr = new ComboBox();
+            andOr.Items.AddRange(this.ANDOR);
+            andOr.Text = ANDOR[0];
+            andOr.Name = "labelIf";
+            andOr.Parent = this;
+            andOr.Visible = true;
+            andOr.SelectedIndexChanged += new EventHandler(andOr_SelectedIndexChanged);
             // FirstPanel may have been set before the box existed.
             this.FirstPanel = this.bFirstPanel;
 
@@ -225,7 +225,7 @@ namespace RichBoxLinks
             remove.Text = REMOVE;
             remove.Click += new EventHandler(remove_Click);
 
-            label.Width = 50;
+            andOr.Width = 50;
             operand.Width = 40;
             remove.Width = 50;
 
@@ -235,20 +235,20 @@ namespace RichBoxLinks
 
             operand.DropDownStyle = ComboBoxStyle.DropDownList;
             combo.DropDownStyle = ComboBoxStyle.DropDownList;
-            label.DropDownStyle = ComboBoxStyle.DropDownList;
+            andOr.DropDownStyle = ComboBoxStyle.DropDownList;
             combo.SelectedIndexChanged += new EventHandler(combo_SelectedIndexChanged);
             operand.SelectedIndexChanged += new EventHandler(operand_SelectedIndexChanged);
             equals.SelectedIndexChanged += new EventHandler(equals_SelectedIndexChanged);
             // Every child is docked to the left, so their left-to-right order comes from the
             // z-order set by the SendToBack and BringToFront calls below.
-            this.label.Dock = DockStyle.Left;
+            this.andOr.Dock = DockStyle.Left;
             this.combo.Dock = DockStyle.Left;
             this.operand.Dock = DockStyle.Left;
             this.equals.Dock = DockStyle.Left;
             this.remove.Dock = DockStyle.Left;
             this.equals.Sorted = true;
             this.combo.SendToBack();
-            this.label.SendToBack();
+            this.andOr.SendToBack();
             this.equals.BringToFront();
             this.remove.BringToFront();
             this.combo.Sorted = true;
@@ -263,7 +263,7 @@ namespace RichBoxLinks
                 DataChanged(combo, null);
         }
 
-        private void label_SelectedIndexChanged(object sender, System.EventArgs e)
+        private void andOr_SelectedIndexChanged(object sender, System.EventArgs e)
         {
             if (DataChanged != null)
                 DataChanged(combo, null);
@@ -451,7 +451,7 @@ namespace RichBoxLinks
             {
                 // Rows after the first are prefixed with their joiner, for example AND (Hits =
                 // 'True').
-                sValue = this.label.Text + " " + sValue;
+                sValue = this.andOr.Text + " " + sValue;
             }
 
 
@@ -557,9 +557,9 @@ namespace RichBoxLinks
 
             operand.Text = sCompare;
             if (nAndOr == 0)
-                this.label.Text = ANDOR[0];
+                this.andOr.Text = ANDOR[0];
             else
-                this.label.Text = ANDOR[1];
+                this.andOr.Text = ANDOR[1];
 
         }
 
@@ -567,7 +567,7 @@ namespace RichBoxLinks
 
         private void remove_Click(object sender, System.EventArgs e)
         {
-            this.label.Text = "";
+            this.andOr.Text = "";
             this.combo.Text = "";
             this.equals.Text = "";
             this.operand.Text = "";
