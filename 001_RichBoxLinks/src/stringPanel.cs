@@ -176,13 +176,13 @@ namespace RichBoxLinks
             removeFromListButton.Name = "removeFromList";
             removeFromListButton.Parent = innerPanel;
             removeFromListButton.Click += new EventHandler(removeFromListButton_Click);
-            removeFromListButton.Visible = true; ;
+            removeFromListButton.Visible = true;
             removeFromListButton.Text = "Remove Selected Item";
 
             list = new ListBox();
             list.Name = "list";
             list.Parent = this;
-            list.Visible = true; ;
+            list.Visible = true;
             list.Dock = DockStyle.Fill;
             list.DoubleClick += new EventHandler(list_DoubleClick);
 
