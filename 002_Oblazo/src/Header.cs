@@ -348,31 +348,31 @@ namespace Oblazo
 				// For example 14,14,12,12,10,8 costs 6+6+4+4+2+0 = 22.
 				for (Int32 i = 1; i <= 6; i++)
 				{
-					Int32 nTemp = 0;
+					Int32 nScore = 0;
 					switch (i)
 					{
 						case 1:
-							nTemp = mStrength;
+							nScore = mStrength;
 							break;
 						case 2:
-							nTemp = mDexterity;
+							nScore = mDexterity;
 							break;
 						case 3:
-							nTemp = mConstitution;
+							nScore = mConstitution;
 							break;
 						case 4:
-							nTemp = mIntelligence;
+							nScore = mIntelligence;
 							break;
 						case 5:
-							nTemp = mWisdom;
+							nScore = mWisdom;
 							break;
 						case 6:
-							nTemp = mCharisma;
+							nScore = mCharisma;
 							break;
 						default:
 							break;
 					}
-					switch (nTemp)
+					switch (nScore)
 					{
 						case 8:
 							nRetVal += 0;
@@ -1053,9 +1053,8 @@ namespace Oblazo
 		private void UpdateClassDetails(string sFile, Int32 i, bool bRerollHealth)
 		{
 			// This keeps the bare name before sFile becomes a path, because the level count
-			// compares against the plain class names. The local hides the race field inside this
-			// method.
-			string race = sFile;
+			// compares against the plain class names.
+			string sName = sFile;
 
 			// Rules tables are looked up relative to the working directory. A missing file is
 			// skipped without setting Error.
@@ -1063,8 +1062,7 @@ namespace Oblazo
 			if (System.IO.File.Exists(sFile))
 			{
 
-				classDetails cd = new classDetails();
-				cd = (classDetails)General.DeSerialize(sFile, cd.GetType());
+				classDetails cd = (classDetails)General.DeSerialize(sFile, typeof(classDetails));
 
 				// This counts how many earlier entries in classes have the same name, so Levels is
 				// indexed by the level within that one class. For example, with classes {A, B, A},
@@ -1073,7 +1071,7 @@ namespace Oblazo
 				Int32 nLevel = 0;
 				for (Int32 j = 0; j < i; j++)
 				{
-					if (classes[j] == race)
+					if (classes[j] == sName)
 					{
 						nLevel++;
 					}
@@ -1106,11 +1104,11 @@ namespace Oblazo
 				if(bRerollHealth||mHealth=="0")
 				{
 				
-				Int32 nTemp = Int32.Parse(mHealth);
+				Int32 nHealth = Int32.Parse(mHealth);
 				// Random.Next's upper bound is exclusive, so the +1 makes the roll 1..HitDieBonus
 				// inclusive.
-				nTemp += rand.Next(1, cd.Levels[i].HitDieBonus + 1);
-				mHealth = nTemp.ToString();
+				nHealth += rand.Next(1, cd.Levels[i].HitDieBonus + 1);
+				mHealth = nHealth.ToString();
 				}
 
 				// This is recomputed after every level, so the value from the last processed entry
@@ -1149,7 +1147,7 @@ namespace Oblazo
 		{
 			// Integer division runs before the subtraction, so odd scores round down. For example
 			// 15 gives 7 - 5 = +2, 8 gives 4 - 5 = -1, and 0 gives -5.
-			return (Int32)Math.Floor((double)(nAbilityScore / 2 - 5));
+			return nAbilityScore / 2 - 5;
 		}
 
 		[Category("Misc")]
@@ -1261,18 +1259,16 @@ namespace Oblazo
 
 					// The freshly built line is also cached, so it is still available if Override
 					// is switched on later.
-					string s = createDetailString(mAttack1);
-
-					mAttack1Details = s;
+					mAttack1Details = createDetailString(mAttack1);
 					return mAttack1Details;
 				}
 			}
 			set { mAttack1Details = value; }
 		}
 
-		private string createDetailString(attack mAttack)
+		private string createDetailString(attack atk)
 		{
-			return mAttack.Weapon + " +" + mAttack.WeaponStats.Attack.ToString() + " " + mAttack.Type + " (" + mAttack.WeaponStats.Damage + ") Critical (" + mAttack.WeaponStats.Critical.ToString() + ") Range (" + mAttack.WeaponStats.Range.ToString() + ")";
+			return atk.Weapon + " +" + atk.WeaponStats.Attack + " " + atk.Type + " (" + atk.WeaponStats.Damage + ") Critical (" + atk.WeaponStats.Critical + ") Range (" + atk.WeaponStats.Range + ")";
 		}
 
 		[Category("Combat")]
@@ -1287,8 +1283,7 @@ namespace Oblazo
 				}
 				else
 				{
-					string s = createDetailString(mAttack2);
-					mAttack2Details = s;
+					mAttack2Details = createDetailString(mAttack2);
 					return mAttack2Details;
 				}
 			}
