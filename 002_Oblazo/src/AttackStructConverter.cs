@@ -14,13 +14,13 @@ namespace Oblazo
         /// <summary>
         /// Accepting text as a source lets the property grid offer a typed entry for this field.
         /// </summary>
-        public override bool CanConvertFrom(ITypeDescriptorContext context, Type destType)
+        public override bool CanConvertFrom(ITypeDescriptorContext context, Type sourceType)
         {
-            if (destType == typeof(string))
+            if (sourceType == typeof(string))
             {
                 return true;
             }
-            return base.CanConvertFrom(context, destType);
+            return base.CanConvertFrom(context, sourceType);
         }//end of method..
 
         /// <summary>

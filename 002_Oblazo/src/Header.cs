@@ -1389,13 +1389,13 @@ namespace Oblazo
 	{
 		public override bool
 			   CanConvertFrom(ITypeDescriptorContext context,
-			   Type destinationType)
+			   Type sourceType)
 		{
-			if (destinationType == typeof(string))
+			if (sourceType == typeof(string))
 			{
 				return true;
 			}
-			return base.CanConvertFrom(context, destinationType);
+			return base.CanConvertFrom(context, sourceType);
 		}
 
 		public override bool CanConvertTo(ITypeDescriptorContext context, Type destinationType)
