@@ -38,10 +38,7 @@ namespace Oblazo
             // A missing file, or a file that reads back as null, leaves the table empty.
             if (System.IO.File.Exists(sFileName))
             {
-                LinkTableRecord[] aRecords = new LinkTableRecord[10];
-                object temp = General.DeSerialize(sFileName, typeof(LinkTableRecord[]));
-
-                aRecords = (LinkTableRecord[])temp;
+                LinkTableRecord[] aRecords = (LinkTableRecord[])General.DeSerialize(sFileName, typeof(LinkTableRecord[]));
 
                 if (aRecords != null)
                     Links.AddRange(aRecords);
@@ -108,8 +105,7 @@ namespace Oblazo
             string sKeyNeeded = Count().ToString();
             record.sKey = sKeyNeeded ;
             Links.Add(record);
-            int iKeyNeeded = int.Parse(sKeyNeeded) ;  
-            return iKeyNeeded.ToString();
+            return sKeyNeeded;
         }//end of method..
 
         /// <summary>
@@ -152,8 +148,8 @@ namespace Oblazo
 
             for (int i = 0; i < Links.Count; i++)
             {//....deal with every link...
-                LinkTableRecord temp = (LinkTableRecord)Links[i];
-                if (temp.sKey == sKey)
+                LinkTableRecord stored = (LinkTableRecord)Links[i];
+                if (stored.sKey == sKey)
                 {//....this is the record we need....
                     Links[i] = record;
                     return int.Parse(sKey);
