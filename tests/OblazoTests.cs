@@ -232,7 +232,7 @@ namespace VisualDesk.Tests
 			Assert.Equal(LinkSystem.LinkType.WEB, loaded.GetLinkTableRecord("2").linkType);
 			Assert.True(loaded.GetLinkTableRecord("2").bStatus);
 
-			LinkTableRecord[] array = loaded.SetArray();
+			LinkTableRecord[] array = loaded.GetArray();
 			array[0] = null;
 			Assert.NotNull(loaded.GetLinkTableRecord("0"));
 			loaded.SetArrayList(new LinkTableRecord[] { changed });

@@ -84,7 +84,7 @@ namespace Oblazo
         /// you do..
         /// </summary>
         /// <returns></returns>
-        public LinkTableRecord[] SetArray()
+        public LinkTableRecord[] GetArray()
         {
             // Returns a new array, so reordering it leaves the table's own order unchanged.
             LinkTableRecord[] array = new LinkTableRecord[Count()];

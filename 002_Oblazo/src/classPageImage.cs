@@ -59,7 +59,7 @@ namespace Oblazo
                 this.mImage = ((classPageImage)p).mImage;
                 this.mStretch = ((classPageImage)p).mStretch;
                 this.Hotspots = ((classPageImage)p).Hotspots;
-                this.newArray = ((classPageImage)p).linkTable.SetArray();
+                this.newArray = ((classPageImage)p).linkTable.GetArray();
             }
             // Covers p being null, another page kind, or an image page without hotspots.
             if (Hotspots == null)
@@ -81,7 +81,7 @@ namespace Oblazo
         {
             // newArray holds the link records in serialized form. linkTable is rebuilt from it
             // when empty.
-            newArray = linkTable.SetArray();
+            newArray = linkTable.GetArray();
         }
 
         public void DeleteHotspot(int nKey)
