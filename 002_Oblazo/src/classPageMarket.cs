@@ -22,7 +22,6 @@ namespace Oblazo
         private const string MARKETDETAILS = "Market Details";
 		private const string ADDRESS       = "Market Address";
         private const string CONTACT       = "Market Contact Information";
-        private const string ADRESSS       = "Market Address";
         private const string DATES         = "Market Dates";
 
         #region Data Fields..
@@ -91,8 +90,8 @@ namespace Oblazo
                 mReadingDateStart = m.mReadingDateStart; mReadingDateEnd = m.mReadingDateEnd; mLastUpdate = m.mLastUpdate;
                 bHasReadingPeriod = m.bHasReadingPeriod; bIsAnthology = m.bIsAnthology;
                 publishtype = m.publishtype; markettype = m.markettype;
-                mMinimumWord = ((classPageMarket)p).mMinimumWord ;
-                mMaximumWord = ((classPageMarket)p).mMaximumWord ;
+                mMinimumWord = m.mMinimumWord ;
+                mMaximumWord = m.mMaximumWord ;
             }//end of if..
         }//end of constructor..
         #endregion
@@ -153,35 +152,35 @@ namespace Oblazo
 			set { mEditor = value;}
 		}//end of property
 
-		[Description("Enter the street address or box number."), DisplayName("Address"), Category(ADRESSS)]
+		[Description("Enter the street address or box number."), DisplayName("Address"), Category(ADDRESS)]
         public string Address
 		{
 			get { return mAddress;}
 			set { mAddress = value;}
 		}//end of property..
 
-		[DisplayName("City"), Category(ADRESSS), Description("Enter the city portion of the market's address.")]
+		[DisplayName("City"), Category(ADDRESS), Description("Enter the city portion of the market's address.")]
 		public string City
 		{
 			get { return mCity; }
 			set { mCity = value ;}
 		}//end of property..
 
-		[Category(ADRESSS), DisplayName("State or Province"), Description("Enter the state or province for the market.")]
+		[Category(ADDRESS), DisplayName("State or Province"), Description("Enter the state or province for the market.")]
 		public string Province
 		{
 			get { return mProvince; }
 			set { mProvince = value ;}
 		}//end of property..
 
-        [Category(ADRESSS), DisplayName("ZIP or Postal Code"), Description("Enter the ZIP or Postal Code for the market.")]
+        [Category(ADDRESS), DisplayName("ZIP or Postal Code"), Description("Enter the ZIP or Postal Code for the market.")]
 		public string PostalCode
 		{
 			get { return mPostalCode; }
 			set { mPostalCode = value ;}
 		}//end of property..
 
-        [DisplayName("Country"), Category(ADRESSS), Description("Enter the country portion of the market's address.")]
+        [DisplayName("Country"), Category(ADDRESS), Description("Enter the country portion of the market's address.")]
 		public string Country
 		{
 			get { return mCountry; }
