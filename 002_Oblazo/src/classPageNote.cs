@@ -351,8 +351,7 @@ namespace Oblazo
         {
             if (sGUID == null || sGUID == "")
             {
-                Guid g = System.Guid.NewGuid();
-                sGUID = g.ToString();
+                sGUID = System.Guid.NewGuid().ToString();
                 return true;
             }
             return false;
@@ -369,8 +368,7 @@ namespace Oblazo
                 // and a read can change the page.
                 if (sGUID == null || sGUID == "")
                 {
-                    Guid g = System.Guid.NewGuid();
-                    sGUID = g.ToString();
+                    sGUID = System.Guid.NewGuid().ToString();
                 }
                 return sGUID;
             }
