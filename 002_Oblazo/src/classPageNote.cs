@@ -19,7 +19,7 @@ namespace Oblazo
 		protected const string GENERAL = "General";
 		protected const string LOCATION = "Location";
 		protected const string SEARCHFLAGS = "Search Flags";
-		public const string PROJECTETAILS = "Project Details";
+		public const string PROJECTDETAILS = "Project Details";
 		protected string statusType; 
         protected string sFileName;
 		protected string sDirectory;
@@ -146,7 +146,7 @@ namespace Oblazo
 			}
 		}
 
-		[Category (PROJECTETAILS),Description ("Set to true if work has begun on this page."),TypeConverter(typeof(YesNoTypeConverter))]
+		[Category (PROJECTDETAILS),Description ("Set to true if work has begun on this page."),TypeConverter(typeof(YesNoTypeConverter))]
 		public bool Started
 		{
 			get
@@ -249,7 +249,7 @@ namespace Oblazo
 			}
 		}
 
-		[Category(PROJECTETAILS),Browsable (false),Description ("Set this to true to indicate that this is a page you may want to work on before others"),TypeConverter(typeof(YesNoTypeConverter)),DisplayName("High Priority")] 
+		[Category(PROJECTDETAILS),Browsable (false),Description ("Set this to true to indicate that this is a page you may want to work on before others"),TypeConverter(typeof(YesNoTypeConverter)),DisplayName("High Priority")] 
 		public bool HighPriority
 		{
 			get
@@ -272,7 +272,7 @@ namespace Oblazo
 			}
 		}
 
-		[Category(PROJECTETAILS),Browsable (false),DisplayName ("Low Priority"),Description ("Low Priority pages do not show up in most default queries. Use this to hide pages you don't refer to often"),TypeConverter(typeof(YesNoTypeConverter))]
+		[Category(PROJECTDETAILS),Browsable (false),DisplayName ("Low Priority"),Description ("Low Priority pages do not show up in most default queries. Use this to hide pages you don't refer to often"),TypeConverter(typeof(YesNoTypeConverter))]
 		public bool LowPriority
 		{
 			get
@@ -331,7 +331,7 @@ namespace Oblazo
 			}
 		}
 
-		[Category(PROJECTETAILS),Description ("Retired pages are hidden by most searches. Use it to mark pages that you are 'done' with"),TypeConverter(typeof(YesNoTypeConverter))]
+		[Category(PROJECTDETAILS),Description ("Retired pages are hidden by most searches. Use it to mark pages that you are 'done' with"),TypeConverter(typeof(YesNoTypeConverter))]
 		public bool Retired
 		{
 			get
@@ -417,7 +417,7 @@ namespace Oblazo
 			}
 		}
 
-		[Category(PROJECTETAILS),Description ("Set this to true if this project is ready to be submitted for review."),TypeConverter(typeof(YesNoTypeConverter))]
+		[Category(PROJECTDETAILS),Description ("Set this to true if this project is ready to be submitted for review."),TypeConverter(typeof(YesNoTypeConverter))]
 		public bool Finished
 		{
 			get
