@@ -121,8 +121,7 @@ namespace Oblazo
 
                 // Whole days only, with any part day dropped. Example: sent 1 March and replied 11
                 // March gives 10; a reply date earlier than the sent date gives a negative count.
-                TimeSpan dDays = dReplied - DateSent;
-                return dDays.Days ;
+                return (dReplied - DateSent).Days;
             }
         }//end of property
 
