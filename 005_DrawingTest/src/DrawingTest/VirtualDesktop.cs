@@ -1294,14 +1294,14 @@ namespace DrawingTest
 			
 			}
 
-			CompareClass reverser = new CompareClass(CompareField.Order);
+			CompareClass byOrder = new CompareClass(CompareField.Order);
             try
             {
-                Array.Sort(arrayObjects, reverser);
+                Array.Sort(arrayObjects, byOrder);
             }
-            catch (Exception e1)
+            catch (Exception ex)
             {
-                MessageBox.Show(e1.ToString());
+                MessageBox.Show(ex.ToString());
             }
             return arrayObjects;
 		}
@@ -1352,14 +1352,14 @@ namespace DrawingTest
 			
 			}
 
-            CompareClass reverser = new CompareClass(CompareField.Order);
+            CompareClass byOrder = new CompareClass(CompareField.Order);
             try
             {
-                Array.Sort(arrayObjects, reverser);
+                Array.Sort(arrayObjects, byOrder);
             }
-            catch (Exception e1)
+            catch (Exception ex)
             {
-                MessageBox.Show(e1.ToString());
+                MessageBox.Show(ex.ToString());
             }
 
 			System.Xml.Serialization.XmlSerializer mySerializer = new System.Xml.Serialization.XmlSerializer( arrayObjects.GetType()  );
