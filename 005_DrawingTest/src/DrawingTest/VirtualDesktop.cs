@@ -1738,7 +1738,7 @@ namespace DrawingTest
 				NotePanelListOfNotes.Listitem item = (NotePanelListOfNotes.Listitem)list.SelectedItem;
 				if(item != null)
 				{
-					string sGUID = item.sTag;
+					string sGUID = item.sGUID;
 					this.OpenNoteWindow(sGUID, (NotePanel)list.Parent.Parent, 0,0);
 				}
 			}
@@ -1753,26 +1753,26 @@ namespace DrawingTest
 			{
 				
 
-				NotePanelListOfNotes.Listitem s = null;  
+				NotePanelListOfNotes.Listitem item = null;  
 				for(int i = 0; i < notes.listBox1.Items.Count; i++)
 				{
-					s = (NotePanelListOfNotes.Listitem)notes.listBox1.Items[i];
+					item = (NotePanelListOfNotes.Listitem)notes.listBox1.Items[i];
 
-					if(s != null)
+					if(item != null)
 					{
-						if(s.sTag == sGUID)
+						if(item.sGUID == sGUID)
 						{
 							//remove that item
 							notes.listBox1.DataSource = null;
 							notes.Remove(sGUID);
 							//change text
 
-							notes.AddNoteToList(sNewCaption, sGUID, s.sType);
-							s = null;
+							notes.AddNoteToList(sNewCaption, sGUID, item.sType);
+							item = null;
 							return;
 						}
 					}
-					s = null;
+					item = null;
 				}
 			}
 

@@ -19,13 +19,13 @@ namespace VisualDeskLibrary
 		public class Listitem : IComparable
 		{
 			public string sCaption;
-			public string sTag;
+			public string sGUID;
 			public string sType;
 
-			public Listitem(string caption, string tag, string type)
+			public Listitem(string caption, string guid, string type)
 			{
 				sCaption = caption;
-				sTag = tag;
+				sGUID = guid;
 				sType = type;
 			}
 
@@ -141,7 +141,7 @@ namespace VisualDeskLibrary
 			}
 			for (int i = listitems.Count - 1; i >= 0; i--)
 			{
-				if (((Listitem)listitems[i]).sTag == sGUID)
+				if (((Listitem)listitems[i]).sGUID == sGUID)
 				{
 					listitems.RemoveAt(i);
 				}
