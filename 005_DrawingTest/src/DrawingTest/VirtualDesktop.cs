@@ -1100,21 +1100,21 @@ namespace DrawingTest
 		/// </summary>
 		private void VirtualDesktop_DragDrop(object sender, System.Windows.Forms.DragEventArgs e)
 		{
-			string[] strarr = (string[]) e.Data.GetData(DataFormats.FileDrop);
+			string[] files = (string[]) e.Data.GetData(DataFormats.FileDrop);
             this.Cursor = Cursors.WaitCursor;
-			foreach (string temp in strarr)
+			foreach (string sFile in files)
 			{
                 Point location = this.Canvas.PointToClient(new Point(e.X, e.Y));
                 int x = location.X;
                 int y = location.Y;
 
-                if (IsGraphicFile(temp))
+                if (IsGraphicFile(sFile))
                 {
-                    this.AddShape(Appearance.shapetype.Picture, temp, x, y);
+                    this.AddShape(Appearance.shapetype.Picture, sFile, x, y);
                 }
                 else
                 {
-                    this.AddShape(Appearance.shapetype.File, temp, x, y);
+                    this.AddShape(Appearance.shapetype.File, sFile, x, y);
                 }
             }
             this.Cursor = Cursors.Default;
@@ -1180,8 +1180,8 @@ namespace DrawingTest
 		/// </summary>
 		public static bool IsGraphicFile(string sFile)
 		{
-			sFile = System.IO.Path.GetExtension(sFile).ToLower();
-			if (sFile.IndexOf(".png") > -1 || sFile.IndexOf(".jpg") > -1 || sFile.IndexOf(".jpeg") > -1 || sFile.IndexOf(".bmp") > -1 || sFile.IndexOf(".gif") > -1)
+			string sExtension = System.IO.Path.GetExtension(sFile).ToLower();
+			if (sExtension.IndexOf(".png") > -1 || sExtension.IndexOf(".jpg") > -1 || sExtension.IndexOf(".jpeg") > -1 || sExtension.IndexOf(".bmp") > -1 || sExtension.IndexOf(".gif") > -1)
 			{
 				return true;
 			}
@@ -1962,10 +1962,10 @@ namespace DrawingTest
 		private void bLabel_Click(object sender, System.EventArgs e)
 		{
 			// The new width takes the old height value and the height becomes 150.
-			NotePanel g = AddShape(Appearance.shapetype.Label, "", 0,0, null, "<Go to Note Details and edit the caption field to change this>");
-			g.appearance.shapeMode = Appearance.mode.Icon;
-			g.appearance.mySize = new Size(g.appearance.mySize.Height,150);
-			g.appearance.AppearanceType = Appearance.appearanceType.Modern;
+			NotePanel label = AddShape(Appearance.shapetype.Label, "", 0,0, null, "<Go to Note Details and edit the caption field to change this>");
+			label.appearance.shapeMode = Appearance.mode.Icon;
+			label.appearance.mySize = new Size(label.appearance.mySize.Height,150);
+			label.appearance.AppearanceType = Appearance.appearanceType.Modern;
 
 		}
 
@@ -2054,9 +2054,9 @@ namespace DrawingTest
 				Appearance a = new Appearance();
 
 				a = LoadScrapbookSetAppearance(a, this.Copy);
-				Point helper = Canvas.PointToClient(Control.MousePosition);
+				Point canvasPoint = Canvas.PointToClient(Control.MousePosition);
 				
-				a.Position = new Point(helper.X, helper.Y);
+				a.Position = new Point(canvasPoint.X, canvasPoint.Y);
 
 				AddShape(Appearance.shapetype.Note,"", (int)Control.MousePosition.X, (int)Control.MousePosition.Y, a);
 			}
