@@ -727,7 +727,7 @@ namespace DrawingTest
 			note.panelHeader.MouseEnter  += new System.EventHandler(this.panel1_MouseEnter); 
 
 			//pics from the control if it exists
-			System.Windows.Forms.PictureBox p = (System.Windows.Forms.PictureBox)Appearance.GetControlIfItExists(note.panel1, "pics");  
+			System.Windows.Forms.PictureBox p = (System.Windows.Forms.PictureBox)Appearance.GetControlIfItExists(note.panel1, Appearance.PICTUREBOX_NAME);  
 			if(p != null)
 			{
 				p.MouseMove   += new System.Windows.Forms.MouseEventHandler(this.note_MouseMove); 
@@ -1412,13 +1412,11 @@ namespace DrawingTest
 
 			SetFormTitle("This used?");
 
-			Appearance[] loadobjects = arrayObjects;
-
-			RichBoxLinks.progressForm p = new RichBoxLinks.progressForm(loadobjects.Length, "Loading File");
+			RichBoxLinks.progressForm p = new RichBoxLinks.progressForm(arrayObjects.Length, "Loading File");
 			p.StartPosition = FormStartPosition.CenterScreen;
 			p.Show();
 
-			foreach(Appearance a in loadobjects)
+			foreach(Appearance a in arrayObjects)
 			{
 				p.progressBar.PerformStep();
 				if(a != null)
@@ -2019,7 +2017,7 @@ namespace DrawingTest
 			VisualDeskLibrary.fFancyAboutBox frm = new VisualDeskLibrary.fFancyAboutBox();
 
 			frm.SetupBox("VisualDesk",
-				String.Format("Version {0} Copyright 2007-2008 Sample Author", System.Windows.Forms.Application.ProductVersion.ToString()),
+				String.Format("Version {0} Copyright 2007-2008 Sample Author", System.Windows.Forms.Application.ProductVersion),
 				"www.author.example",
 				System.Drawing.Color.LightYellow,  //background
 				System.Drawing.Color.LightYellow,  //Border 
@@ -2058,7 +2056,7 @@ namespace DrawingTest
 				
 				a.Position = new Point(canvasPoint.X, canvasPoint.Y);
 
-				AddShape(Appearance.shapetype.Note,"", (int)Control.MousePosition.X, (int)Control.MousePosition.Y, a);
+				AddShape(Appearance.shapetype.Note,"", Control.MousePosition.X, Control.MousePosition.Y, a);
 			}
 		}
 
