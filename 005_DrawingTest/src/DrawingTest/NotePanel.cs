@@ -126,8 +126,6 @@ namespace DrawingTest
 		private void captionLabel_DoubleClick(object sender, EventArgs e)
 		{
 			VisualDeskLibrary.fCaptionEdit f = new VisualDeskLibrary.fCaptionEdit();
-			int top = this.Top;
-			int left = this.Left;
 			f.textBox1.Text = this.appearance.Caption;
 			f.StartPosition = FormStartPosition.CenterParent;
 			if ((f.ShowDialog() == DialogResult.OK))
