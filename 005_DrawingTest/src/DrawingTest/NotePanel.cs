@@ -458,25 +458,25 @@ namespace DrawingTest
 					return;
 				}
 			
-				f.dateAdd.Value = new DateTime(((NotePanelTimeline)tl).startDate.Year,
-					((NotePanelTimeline)tl).startDate.Month,
-					((NotePanelTimeline)tl).startDate.Day);
+				f.dateAdd.Value = new DateTime(tl.startDate.Year,
+					tl.startDate.Month,
+					tl.startDate.Day);
 				f.eCaption.Text = appearance.Caption;
 			}
 			else
 			{
 				tl = (NotePanelTimeline)this;
 
-				f.dateAdd.Value = new DateTime(((NotePanelTimeline)tl).startDate.Year,
-					((NotePanelTimeline)tl).startDate.Month,
-					((NotePanelTimeline)tl).startDate.Day);
+				f.dateAdd.Value = new DateTime(tl.startDate.Year,
+					tl.startDate.Month,
+					tl.startDate.Day);
 			}
 			f.myCalendar = tl.calendar;
 
 			// Prefills from the existing entry, which is found by this note's GUID.
 			if (appearance.TimelineGUID != "")
 			{
-				((VirtualDesktop)this.Parent.Parent).Log("Editing Timeline Entry");
+				df.Log("Editing Timeline Entry");
 				DateTime dt_old = f.dateAdd.Value;
 				if ((tl.appearance.Files != null) && (Array.IndexOf(tl.appearance.Files, appearance.GUID) >= 0))
 				{
@@ -486,10 +486,8 @@ namespace DrawingTest
 					// same culture.
 					dt_old = DateTime.Parse(tl.appearance.Dates[index]);
 
-					int icon = tl.appearance.Icons[index];
-					string caption = tl.appearance.Captions[index];
-					f.imageComboBox1.SelectedIndex = icon;
-					f.eCaption.Text = caption;
+					f.imageComboBox1.SelectedIndex = tl.appearance.Icons[index];
+					f.eCaption.Text = tl.appearance.Captions[index];
                     if(tl.calendar.CalendarType != Appearance.calendertype.Gregorian)
 					{
 						// The month and day lists are zero-based, so January and day 1 are index
@@ -508,7 +506,7 @@ namespace DrawingTest
 			if (f.ShowDialog() == DialogResult.OK)
 			{
 				NotePanel panel;
-				panel = (NotePanel)this;
+				panel = this;
 				// A timeline is not added as its own entry; a new temporary note carries the date
 				// instead.
 				if (appearance.ShapeType == Appearance.shapetype.Timeline)
