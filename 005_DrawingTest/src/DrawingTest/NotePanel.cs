@@ -594,11 +594,6 @@ namespace DrawingTest
 				tl.appearance.Dates = new string[toTest_dates.Count];
 				toTest_dates.CopyTo(tl.appearance.Dates);
 
-				toTest_Icons = null;
-				toTest_GUIDS = null;
-				toTest_dates = null;
-				toTest_Captions = null;
-
 				tl.lastOpenNote = panel;
 				
 				tl.Refresh();
