@@ -516,51 +516,51 @@ namespace DrawingTest
 				}
 				panel.appearance.TimelineGUID = tl.appearance.GUID;
 
-				DateTime dtx = f.dateAdd.Value;
+				DateTime entryDate = f.dateAdd.Value;
                 if(tl.calendar.CalendarType != Appearance.calendertype.Gregorian)
 				{
-					NotePanelTimeline.newGenericDate dt = f.getDate();
+					NotePanelTimeline.newGenericDate calendarDate = f.getDate();
 					
 					// A day or month of zero or less would make DateTime throw, so both become 1.
-					if(dt.Day <= 0 || dt.Month <= 0)
+					if(calendarDate.Day <= 0 || calendarDate.Month <= 0)
 					{
 						MessageBox.Show("You entered an invalid entry. Set to first day of first month;");
-						dt.Day = 1;
-						dt.Month = 1;
+						calendarDate.Day = 1;
+						calendarDate.Month = 1;
 					}
 				
-						dtx = new DateTime(dt.Year,dt.Month,dt.Day);
+						entryDate = new DateTime(calendarDate.Year,calendarDate.Month,calendarDate.Day);
 
 				}
 				// Drops any time of day, so 5 March 14:30 is stored as 5 March 00:00.
-				dtx = new DateTime(dtx.Year,dtx.Month,dtx.Day);
-				panel.appearance.makeDateString(dtx.Year, dtx.Month, dtx.Day);
+				entryDate = new DateTime(entryDate.Year,entryDate.Month,entryDate.Day);
+				panel.appearance.makeDateString(entryDate.Year, entryDate.Month, entryDate.Day);
 
 				// Copied into lists so an entry can be appended; a missing array starts empty.
-				ArrayList toTest_dates = new ArrayList();
-				ArrayList toTest_GUIDS = new ArrayList();
-				ArrayList toTest_Captions = new ArrayList(); 
-				ArrayList toTest_Icons = new ArrayList();
+				ArrayList dates = new ArrayList();
+				ArrayList guids = new ArrayList();
+				ArrayList captions = new ArrayList(); 
+				ArrayList icons = new ArrayList();
 
 				if (tl.appearance.Files != null)
 				{
-					foreach (string fix in tl.appearance.Files)
-						toTest_GUIDS.Add(fix);
+					foreach (string guid in tl.appearance.Files)
+						guids.Add(guid);
 				}
 				if (tl.appearance.Dates != null)
 				{
-					foreach (string fix in tl.appearance.Dates)
-						toTest_dates.Add(fix);
+					foreach (string date in tl.appearance.Dates)
+						dates.Add(date);
 				}
 				if (tl.appearance.Icons != null)
 				{
-					foreach (int fix in tl.appearance.Icons)
-						toTest_Icons.Add(fix);
+					foreach (int icon in tl.appearance.Icons)
+						icons.Add(icon);
 				}
 				if (tl.appearance.Captions != null)
 				{
-					foreach (string fix in tl.appearance.Captions)
-						toTest_Captions.Add(fix);
+					foreach (string caption in tl.appearance.Captions)
+						captions.Add(caption);
 				}
 
 
@@ -568,31 +568,31 @@ namespace DrawingTest
 
 				// A known GUID updates its entry in place, keeping all four arrays aligned;
 				// otherwise one item is appended to each.
-				if (toTest_GUIDS.IndexOf(panel.appearance.GUID) >= 0)
+				if (guids.IndexOf(panel.appearance.GUID) >= 0)
 				{
-					int index = toTest_GUIDS.IndexOf(panel.appearance.GUID);
+					int index = guids.IndexOf(panel.appearance.GUID);
 
-					toTest_dates[index] = dtx.ToString();
-					toTest_Icons[index] = f.imageComboBox1.SelectedIndex;
-					toTest_Captions[index] = f.eCaption.Text;
+					dates[index] = entryDate.ToString();
+					icons[index] = f.imageComboBox1.SelectedIndex;
+					captions[index] = f.eCaption.Text;
 				
 				}
 				else
 				{
-					toTest_GUIDS.Add(panel.appearance.GUID);
-					toTest_dates.Add(dtx.ToString());
-					toTest_Icons.Add(f.imageComboBox1.SelectedIndex);
-					toTest_Captions.Add(f.eCaption.Text);
+					guids.Add(panel.appearance.GUID);
+					dates.Add(entryDate.ToString());
+					icons.Add(f.imageComboBox1.SelectedIndex);
+					captions.Add(f.eCaption.Text);
 				}
 
-				tl.appearance.Files = new string[toTest_GUIDS.Count];
-				toTest_GUIDS.CopyTo(tl.appearance.Files);
-				tl.appearance.Captions = new string[toTest_Captions.Count];
-				toTest_Captions.CopyTo(tl.appearance.Captions);
-				tl.appearance.Icons = new int[toTest_Icons.Count];
-				toTest_Icons.CopyTo(tl.appearance.Icons);
-				tl.appearance.Dates = new string[toTest_dates.Count];
-				toTest_dates.CopyTo(tl.appearance.Dates);
+				tl.appearance.Files = new string[guids.Count];
+				guids.CopyTo(tl.appearance.Files);
+				tl.appearance.Captions = new string[captions.Count];
+				captions.CopyTo(tl.appearance.Captions);
+				tl.appearance.Icons = new int[icons.Count];
+				icons.CopyTo(tl.appearance.Icons);
+				tl.appearance.Dates = new string[dates.Count];
+				dates.CopyTo(tl.appearance.Dates);
 
 				tl.lastOpenNote = panel;
 				
