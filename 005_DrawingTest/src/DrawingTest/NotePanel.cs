@@ -302,7 +302,7 @@ namespace DrawingTest
 			// 
 			this.menuAddEditTimeline.Index = 7;
 			this.menuAddEditTimeline.Text = "Add or Edit this Note on a Timeline";
-			this.menuAddEditTimeline.Click += new System.EventHandler(this.menuItem8_Click);
+			this.menuAddEditTimeline.Click += new System.EventHandler(this.menuAddEditTimeline_Click);
 			// 
 			// pinBox
 			// 
@@ -335,7 +335,7 @@ namespace DrawingTest
 			// 
 			this.menuItem8.Index = 8;
 			this.menuItem8.Text = "Show All Timeline Notes";
-			this.menuItem8.Click += new System.EventHandler(this.menuItem8_Click_1);
+			this.menuItem8.Click += new System.EventHandler(this.menuItem8_Click);
 			// 
 			// menuItem9
 			// 
@@ -442,7 +442,7 @@ namespace DrawingTest
 		/// Adds or edits this note's entry on a timeline. The timeline keeps four parallel arrays
 		/// (Files holds note GUIDs, then Dates, Icons and Captions) that share one index per entry.
 		/// </summary>
-		private void menuItem8_Click(object sender, EventArgs e)
+		private void menuAddEditTimeline_Click(object sender, EventArgs e)
 		{
 			VirtualDesktop df = (VirtualDesktop)this.Parent.Parent;
 			fAddDate f = new fAddDate();
@@ -930,7 +930,7 @@ namespace DrawingTest
 			
 		}
 
-		private void menuItem8_Click_1(object sender, EventArgs e)
+		private void menuItem8_Click(object sender, EventArgs e)
 		{
 			if (appearance.ShapeType == Appearance.shapetype.Timeline)
 			{
