@@ -74,7 +74,7 @@ namespace DrawingTest
 			}
 		}
 
-		private Color old = Color.Green;
+		private Color oldCaptionColor = Color.Green;
 		public bool drawing;
 		private ArrayList ExcludeRectangles;
 
@@ -609,7 +609,7 @@ namespace DrawingTest
 		{
 			if (myTimer != null)
 				return;
-			old = captionLabel.BackColor;
+			oldCaptionColor = captionLabel.BackColor;
 			captionLabel.BackColor = Color.Black;
 			myTimer = new System.Windows.Forms.Timer();
 			myTimer.Tick +=new EventHandler(myTimer_Tick);
@@ -650,7 +650,7 @@ namespace DrawingTest
 
 		private void myTimer_Tick(object sender, EventArgs e)
 		{
-			captionLabel.BackColor = old;
+			captionLabel.BackColor = oldCaptionColor;
 			myTimer.Stop();
 			myTimer = null;
 		}
@@ -661,7 +661,7 @@ namespace DrawingTest
 			// while still in the header, when the flash colour is already on.
 			if (appearance.Flash && captionLabel.BackColor != appearance.FlashColor)
 			{
-				this.old = captionLabel.BackColor;
+				this.oldCaptionColor = captionLabel.BackColor;
 				captionLabel.BackColor = appearance.FlashColor;
 			}
 		}
@@ -670,7 +670,7 @@ namespace DrawingTest
 		{
 			if (appearance.Flash)
 			{
-				captionLabel.BackColor = old;
+				captionLabel.BackColor = oldCaptionColor;
 			}
 		}
 
