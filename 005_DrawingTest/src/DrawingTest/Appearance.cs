@@ -43,7 +43,7 @@ namespace DrawingTest
         bool bIsLink;
         bool bHideCaption = false;
         protected int _FlashColorInt;
-        Color mFlashCOlor;
+        Color mFlashColor;
         bool mFlash;
         string icon = null;
         Color mCaptionbackgroundcolor;
@@ -515,11 +515,11 @@ namespace DrawingTest
         {
             get
             {
-                return mFlashCOlor;
+                return mFlashColor;
             }
             set
             {
-                mFlashCOlor = value;
+                mFlashColor = value;
                 _FlashColorInt = value.ToArgb();
             }
         }
