@@ -1189,12 +1189,12 @@ namespace DrawingTest
             // "".
             get
             {
-                string strShortUnit = "";
+                string fileName = "";
                 try
                 {
                     if (System.IO.File.Exists( mFile ))
                     {
-                        strShortUnit = mFile;
+                        fileName = mFile;
 
                     }
                     else
@@ -1207,12 +1207,12 @@ namespace DrawingTest
                                     virtualDesktop.Links.GetLinkTableRecord( mFile );
                                 if (record != null)
                                 {
-                                    strShortUnit = record.sFileName;
+                                    fileName = record.sFileName;
                                 }
                             }
                         }
                     }
-                    return strShortUnit;
+                    return fileName;
                 }
                 catch (Exception e)
                 {
@@ -1294,7 +1294,7 @@ namespace DrawingTest
                     }
                 }
               
-                string strShortUnit = value;
+                string fileName = value;
 
                 // Setting "" on a note with a record falls back to the record's stored file name,
                 // so a reload re-applies the existing file.
@@ -1302,7 +1302,7 @@ namespace DrawingTest
                 {
                     if (record != null)
                     {
-                        strShortUnit = record.sFileName;
+                        fileName = record.sFileName;
                     }
                 }
 
@@ -1315,7 +1315,7 @@ namespace DrawingTest
                     {
                         // Each set adds a new fill-docked picture box to the main panel; a load
                         // failure shows a warning but the empty box is still attached.
-                        if (System.IO.File.Exists( strShortUnit ))
+                        if (System.IO.File.Exists( fileName ))
                         {
                             // picturebox controls are added to the big panel
                            PictureBox picb = new PictureBox();
@@ -1327,12 +1327,12 @@ namespace DrawingTest
 
                             try
                             {
-                                picb.Image = Image.FromFile( strShortUnit );
+                                picb.Image = Image.FromFile( fileName );
                             }
                             catch (Exception)
                             {
 
-                                MessageBox.Show( string.Format("Potential Error. Loading {0} ; {1} instead of a picture file?", strShortUnit, Caption ));
+                                MessageBox.Show( string.Format("Potential Error. Loading {0} ; {1} instead of a picture file?", fileName, Caption ));
                             }
                             parent.ImageControl = picb;
                             picb.ContextMenu = parent.contextMenu1;
@@ -1344,7 +1344,7 @@ namespace DrawingTest
                         if (ShapeType == shapetype.File)
                         {
                             // File notes show the file name as caption and collapse to icon mode.
-                            Caption = strShortUnit;
+                            Caption = fileName;
                             parent.SwapToIconMode();
                         }
                     }
