@@ -1548,13 +1548,13 @@ namespace DrawingTest
         {
             get
             {
-                string sSpecificCaptin = Caption;
+                string caption = Caption;
                 // For example dateString "2010 3 7" and Caption "Trip" give "2010 3 7 - Trip".
                 if (dateString != "")
                 {
-                    sSpecificCaptin = dateString + " - " + Caption;
+                    caption = dateString + " - " + Caption;
                 }
-                return sSpecificCaptin;
+                return caption;
             }
         }
 
