@@ -1078,14 +1078,13 @@ namespace DrawingTest
             // Value is assigned as RTF, so it must be valid RTF or the control will reject it.
             set
             {
-                string strValue = value;
-                mText = strValue;
+                mText = value;
                 if (parent != null)
                 {
                     RichTextFull r = ( RichTextFull )GetControlIfItExists( parent.panel1, "textbox" );
                     if (r != null)
                     {
-                        r.richText.Rtf = strValue;
+                        r.richText.Rtf = value;
                         if (IsLink)
                         {
                             r.richText.ReadOnly = true;
