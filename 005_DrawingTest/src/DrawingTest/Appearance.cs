@@ -954,7 +954,7 @@ namespace DrawingTest
                     parent.NotePanelNeedsSave = true;
                     parent.panel1.BackColor = value;
 
-                    RichTextFull rich = (RichTextFull)GetControlIfItExists( parent.panel1, "textbox" );
+                    RichTextFull rich = (RichTextFull)GetControlIfItExists( parent.panel1, VirtualDesktop.RichTextControlName );
                     if (rich != null)
                         {
                             rich.richText.BackColor = value;
@@ -1063,7 +1063,7 @@ namespace DrawingTest
 
                 if (parent != null)
                 {
-                    RichTextFull r = ( RichTextFull )GetControlIfItExists( parent.panel1, "textbox" );
+                    RichTextFull r = ( RichTextFull )GetControlIfItExists( parent.panel1, VirtualDesktop.RichTextControlName );
                     if (r != null)
                     {
                         string s = r.richText.Rtf;
@@ -1081,7 +1081,7 @@ namespace DrawingTest
                 mText = value;
                 if (parent != null)
                 {
-                    RichTextFull r = ( RichTextFull )GetControlIfItExists( parent.panel1, "textbox" );
+                    RichTextFull r = ( RichTextFull )GetControlIfItExists( parent.panel1, VirtualDesktop.RichTextControlName );
                     if (r != null)
                     {
                         r.richText.Rtf = value;
@@ -1165,7 +1165,7 @@ namespace DrawingTest
         {
             if (parent != null)
             {
-                RichTextFull r = ( RichTextFull )GetControlIfItExists( parent.panel1, "textbox" );
+                RichTextFull r = ( RichTextFull )GetControlIfItExists( parent.panel1, VirtualDesktop.RichTextControlName );
                 if (r != null)
                 {
                     // PositionInTextBox is used as a character index; the control clamps values
@@ -1392,7 +1392,7 @@ namespace DrawingTest
 
                             if (ShapeType == shapetype.Note)
                             {
-                                RichTextFull r = ( RichTextFull )GetControlIfItExists( parent.panel1, "textbox" );
+                                RichTextFull r = ( RichTextFull )GetControlIfItExists( parent.panel1, VirtualDesktop.RichTextControlName );
                                 if (r != null)
                                 {
                                     r.Visible = false;
@@ -1416,7 +1416,7 @@ namespace DrawingTest
 
                                 if (ShapeType == shapetype.Note)
                                 {
-                                    RichTextFull r = ( RichTextFull )GetControlIfItExists( parent.panel1, "textbox" );
+                                    RichTextFull r = ( RichTextFull )GetControlIfItExists( parent.panel1, VirtualDesktop.RichTextControlName );
                                     if (r != null)
                                     {
                                         r.Visible = true;
@@ -1588,7 +1588,7 @@ namespace DrawingTest
                         {
 
                             Caption = page.Page;
-                            RichTextFull r = ( RichTextFull )GetControlIfItExists( parent.panel1, "textbox" );
+                            RichTextFull r = ( RichTextFull )GetControlIfItExists( parent.panel1, VirtualDesktop.RichTextControlName );
                             if (r != null)
                             {
                                 r.richText.Rtf = page.RichText;
@@ -2018,7 +2018,7 @@ namespace DrawingTest
             CaptionBackgroundColor = ap.captionBackground;
             BackgroundColor = ap.mainBackground;
 
-            RichTextFull rich = (RichTextFull)GetControlIfItExists( parent.panel1, "textbox" );
+            RichTextFull rich = (RichTextFull)GetControlIfItExists( parent.panel1, VirtualDesktop.RichTextControlName );
             if (rich!=null)
             {
                 rich.richText.Font = ap.textFont;
@@ -2082,7 +2082,7 @@ namespace DrawingTest
             CaptionBackgroundColor = captionBackground;
             BackgroundColor = mainBackground;
 
-            RichTextFull rich = (RichTextFull)GetControlIfItExists( parent.panel1, "textbox" );
+            RichTextFull rich = (RichTextFull)GetControlIfItExists( parent.panel1, VirtualDesktop.RichTextControlName );
             if (rich != null)
             {
                 rich.richText.Font = textFont;

@@ -643,7 +643,7 @@ namespace DrawingTest
 		/// </summary>
 		public void SetPosition()
 		{
-			VisualDeskLibrary.RichTextFull editor = (VisualDeskLibrary.RichTextFull)Appearance.GetControlIfItExists(panel1, "textbox");
+			VisualDeskLibrary.RichTextFull editor = (VisualDeskLibrary.RichTextFull)Appearance.GetControlIfItExists(panel1, VirtualDesktop.RichTextControlName);
 			if (editor != null)
 				appearance.PositionInTextBox = editor.richText.SelectionStart;
 		}
