@@ -1734,7 +1734,6 @@ namespace DrawingTest
                                 }
                             }
                             note.panelZoomOut.Visible = !value;
-                            note = null;
                             parent.Refresh();
                         }
                     }
