@@ -72,7 +72,7 @@ namespace VisualDesk.Tests
 
 		// P12: Save As writes the desk; Open asks first over unsaved changes, then brings back the
 		// notes with their places, sizes, captions and text, the timeline entry, the picture, file
-		// and picture panel notes, and the shown index.
+		// and picture panel notes, a Ctrl+T label's colours, and the shown index.
 		[Fact]
 		public void SaveAsAndOpenBringTheDeskBack()
 		{
@@ -88,6 +88,8 @@ namespace VisualDesk.Tests
 			NotePanel file = desk.AddShape(Appearance.shapetype.File, doc, 500, 320);
 			NotePanelPicturePicker pp = (NotePanelPicturePicker)Added(() => Click("addPicPanel"));
 			pp.AddPicture(png);
+			NotePanel label = desk.AddShape(Appearance.shapetype.Label, "");
+			Color body = label.panel1.BackColor, caption = label.captionLabel.BackColor;
 			Click("bIndex");
 			string sap = Path.Combine(folder, "desk.sap");
 			SaveAs(sap);
@@ -103,7 +105,7 @@ namespace VisualDesk.Tests
 			pic.Dispose();
 			Assert.Equal("MessageBoxForm: Confirmation", Dialogs[0]);
 			Assert.False(desk.NeedsSave);
-			Assert.Equal(5, Notes(desk).Length);
+			Assert.Equal(6, Notes(desk).Length);
 
 			NotePanel n = desk.GetPanelByGUID(note.appearance.GUID);
 			Assert.NotSame(note, n);
@@ -121,6 +123,9 @@ namespace VisualDesk.Tests
 			Assert.Equal(doc, f.appearance.File);
 			Assert.Equal(Appearance.mode.Icon, f.appearance.shapeMode);
 			Assert.Equal(new[] { png }, ((NotePanelPicturePicker)desk.GetPanelByGUID(pp.appearance.GUID)).Files);
+			NotePanel l = desk.GetPanelByGUID(label.appearance.GUID);
+			Assert.Equal(body.ToArgb(), l.panel1.BackColor.ToArgb());
+			Assert.Equal(caption.ToArgb(), l.captionLabel.BackColor.ToArgb());
 			Assert.True(Get<NotePanelListOfNotes>(desk, "notes").Visible);
 		}
 

@@ -589,6 +589,12 @@ namespace DrawingTest
                     note.appearance.AppearanceType = Appearance.appearanceType.Classic;
                 }
             }
+            else
+            {
+                // A label keeps its panel's colours; the appearance takes them so a save keeps them.
+                note.appearance.BackgroundColor = note.panel1.BackColor;
+                note.appearance.CaptionBackgroundColor = note.captionLabel.BackColor;
+            }
 
             // The copy runs after the defaults above, so saved values override them.
             if (appearance != null)
